@@ -1,0 +1,5 @@
+// Do not modify this file
+
+namespace IDL
+{
+}

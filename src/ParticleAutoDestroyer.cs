@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class ParticleAutoDestroyer : MonoBehaviour
+{
+    private ParticleSystem[] Particles;
+
+    void Start()
+    {
+        Particles = GetComponentsInChildren<ParticleSystem>();
+    }
+    // Update is called once per frame
+    void Update()
+    {
+    }
+}
