@@ -11,6 +11,8 @@ public class HorseUnit : Unit
             ScaleEffect();
             StartCoroutine(MovePos(x, y, callback));
         }
+        else if (callback != null)
+            callback();
     }
 
     private bool CheckEnableMove(int x, int y)

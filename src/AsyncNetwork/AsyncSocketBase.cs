@@ -98,7 +98,7 @@ public class AsyncSocketBase : MonoBehaviour
 
         mNetEventList.Clear();
         mNetState = AsyncNetState.NetIdle;
-        if (disconnected != null)
+        if (disconnected != null && bIntentional)
         {
             eDisconnectReason = DisconnectReason.Client_Disconnect;
             bDisconnectCallback = true;

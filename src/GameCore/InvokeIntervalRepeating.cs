@@ -1,7 +1,7 @@
 /*
- * Fires Method once the time summed by Update passes IntervalTime, then on every later Update
- * until Reset zeroes it. As a struct, it must be updated through a field, not a copy, or the
- * elapsed time is lost.
+ * Fires Method each time the time summed by Update passes IntervalTime, then starts the next
+ * interval; Reset zeroes the sum. As a struct, it must be updated through a field, not a copy, or
+ * the elapsed time is lost.
  */
 using UnityEngine;
 
@@ -22,6 +22,7 @@ namespace GameCore
 
             if (_elapseTime > IntervalTime && Method != null)
             {
+                _elapseTime -= IntervalTime;
                 Method();
             }
         }

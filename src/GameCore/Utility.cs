@@ -114,18 +114,14 @@ namespace GameCore
             float value = 0;
             if (!randSeed)
             {
-                // The call that does this lazy seeding returns 0 without drawing; later calls draw
-                // from the seeded generator.
                 SetRandomSeed(1024);
             }
-            else
-            {
-                // System.Random is not thread-safe, so draws are serialized on the shared
-                // instance. Example: a1 = 2, a2 = 4 and NextDouble 0.25 give 2 + 0.25 * 2 = 2.5;
-                // results lie in [a1, a2).
-                lock (mNetRandom)
-                    value = a1 + ((float)mNetRandom.NextDouble() * (a2 - a1));
-            }
+
+            // System.Random is not thread-safe, so draws are serialized on the shared
+            // instance. Example: a1 = 2, a2 = 4 and NextDouble 0.25 give 2 + 0.25 * 2 = 2.5;
+            // results lie in [a1, a2).
+            lock (mNetRandom)
+                value = a1 + ((float)mNetRandom.NextDouble() * (a2 - a1));
 
             return value;
         }
@@ -138,13 +134,11 @@ namespace GameCore
             {
                 SetRandomSeed(1024);
             }
-            else
-            {
-                // Next excludes the upper bound, so RandomRange(0, 3) yields 0, 1 or 2, and it
-                // throws ArgumentOutOfRangeException when a1 > a2.
-                lock (mNetRandom)
-                    value = mNetRandom.Next(a1, a2);
-            }
+
+            // Next excludes the upper bound, so RandomRange(0, 3) yields 0, 1 or 2, and it
+            // throws ArgumentOutOfRangeException when a1 > a2.
+            lock (mNetRandom)
+                value = mNetRandom.Next(a1, a2);
 
             return value;
         }
@@ -388,13 +382,13 @@ namespace GameCore
 
         public static float EaseOutCubic(float currentTime, float startValue, float endValue, float totalTime)
         {
-            float valueChange = endValue;
+            float valueChange = endValue - startValue;
 
             // Normalized time minus one runs from -1 to 0, so t^3 + 1 rises from 0 to 1, fast at
             // first and slowly at the end.
             currentTime = (currentTime / totalTime) - 1;
-            // The curve is scaled by endValue and offset by startValue, so currentTime 0 gives
-            // startValue and totalTime gives startValue + endValue.
+            // The curve is scaled by endValue - startValue and offset by startValue, so
+            // currentTime 0 gives startValue and totalTime gives endValue.
             return (valueChange * ((currentTime) * currentTime * currentTime + 1)) + startValue;
         }
 

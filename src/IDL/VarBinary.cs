@@ -26,9 +26,7 @@ public class VarBinary
 		int i = 0;
 		for(i=0;i<65536;i++)
 		{
-			byte tmp = elementVector[i];
 			elementVector[i] = arg.elementVector[i];
-			arg.elementVector[i] = tmp;
 		}
 	}
 	public bool Compare(IDL.VarBinary arg) {

@@ -18,6 +18,8 @@ namespace ReaL
         {
             if (logger == null)
                 return;
+            logger.OnTimer(null);
+            logger.timer = new Timer(new TimerCallback(logger.OnTimer), null, 60 * 60 * 1000, 60 * 60 * 1000);
         }
         public static void Dispose()
         {

@@ -130,6 +130,13 @@ namespace ReaL
 					buffer.Relpace( dataField, depressData, nUncompressSize);
 					packetEndPosition = dataField + GetDataSize() ;
 				}
+				else
+				{
+					byte[] encryptData = new byte[GetDataSize()];
+					Array.Copy( buffer.ToArray(), dataField, encryptData, 0, GetDataSize() );
+					DoDecrypt(encryptData, GetDataSize());
+					buffer.Relpace( dataField, encryptData, GetDataSize());
+				}
 
 				endOfDataField = dataField + getDataSize();
 
@@ -211,7 +218,10 @@ namespace ReaL
 			}
 			else
 			{
-				DoEncrypt(buffer.ToArray(), GetDataSize());
+				byte[] originData = new byte[GetDataSize()];
+				Array.Copy(buffer.ToArray(), dataField, originData, 0, GetDataSize());
+				DoEncrypt(originData, GetDataSize());
+				buffer.Relpace(dataField, originData, GetDataSize());
 				SetCompressSize(0);
 		        packetEndPosition = writePosition;
 				if (packetEndPosition - packetStartPosition > nMaxBufferSize - 100)

@@ -190,15 +190,16 @@ namespace TBL.Animal
 		        			        	Values item = new Values();
 		        			        	if (data[row, 0].ToUpper() == "EOF" || data[row, 0].Length == 0)
                         	break;
-		        			        	item.Index = Convert.ToInt32(data[row, 0]); col++;
-		        			        	item.Type = Convert.ToInt16(data[row, 2]); col++;
-		        			        	item.Goal = Convert.ToInt16(data[row, 3]); col++;
-		        			        	item.Prefab_Name = Convert.ToString(data[row, 4]); col++;
-		        			        	item.Name = Convert.ToString(data[row, 5]); col++;
+		        			        	col = 0; item.Index = Convert.ToInt32(data[row, 0]);
+		        			        	col = 2; item.Type = Convert.ToInt16(data[row, 2]);
+		        			        	col = 3; item.Goal = Convert.ToInt16(data[row, 3]);
+		        			        	col = 4; item.Prefab_Name = Convert.ToString(data[row, 4]);
+		        			        	col = 5; item.Name = Convert.ToString(data[row, 5]);
 
 		        			        	
-		        	        	// A duplicate Index throws, which the catch below turns into the
-		        	        	// conversion error.
+		        	        	// A duplicate Index throws, which the catch below reports at the
+		        	        	// row's Index cell.
+		        	        	col = 0;
 		        	        	foreach (Values itemTmp in list)
 		        	        	{
 		        	            	if (itemTmp.Index == item.Index)
@@ -210,8 +211,8 @@ namespace TBL.Animal
             }
             catch (Exception e)
             {
-                // Reports a 1-based row and a letter from 'A' plus col; for example row 4 and col
-                // 2 give "row:5 col:C".
+                // col holds the column of the cell being read, so the message names the failing
+                // cell: a bad Type at row index 4 gives "row:5 col:C".
                 throw new Exception(" convert failure : excel(Animal).sheet(Sheet1) row:" + (row + 1) + " col:" + Convert.ToChar(col + 0x41) + "\n" + e.ToString());
             }
             reader.Dispose();

@@ -1,0 +1,8 @@
+namespace GameCore
+{
+    public struct PointF
+    {
+        public float X;
+        public float Y;
+    }
+}

@@ -1,0 +1,8 @@
+namespace GameCore
+{
+    public struct PointI
+    {
+        public int X;
+        public int Y;
+    }
+}

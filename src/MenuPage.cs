@@ -1,0 +1,7 @@
+// The pages of the menu book.
+public enum MenuPage
+{
+    Lobby,
+    Stage,
+    Game,
+}

@@ -1,0 +1,29 @@
+// Stand-in for the page-curl book asset's AutoFlip: a book of PageCount pages that flips one page
+// at a time, at once; CurrentPage says which page is open, and OnFlip is called after each flip.
+using UnityEngine;
+using UnityEngine.Events;
+
+public class AutoFlip : MonoBehaviour
+{
+    public int PageCount = 3;
+    public int CurrentPage;
+    public UnityEvent OnFlip { get; set; } = new UnityEvent();
+
+    public void FlipRightPage()
+    {
+        if (CurrentPage >= PageCount - 1)
+            return;
+
+        CurrentPage++;
+        OnFlip.Invoke();
+    }
+
+    public void FlipLeftPage()
+    {
+        if (CurrentPage <= 0)
+            return;
+
+        CurrentPage--;
+        OnFlip.Invoke();
+    }
+}
