@@ -188,13 +188,14 @@ namespace TBL.Animal
 				{
 				
 		        			        	Values item = new Values();
+		        			        	col = 0;
 		        			        	if (data[row, 0].ToUpper() == "EOF" || data[row, 0].Length == 0)
                         	break;
-		        			        	col = 0; item.Index = Convert.ToInt32(data[row, 0]);
-		        			        	col = 2; item.Type = Convert.ToInt16(data[row, 2]);
-		        			        	col = 3; item.Goal = Convert.ToInt16(data[row, 3]);
-		        			        	col = 4; item.Prefab_Name = Convert.ToString(data[row, 4]);
-		        			        	col = 5; item.Name = Convert.ToString(data[row, 5]);
+		        			        	item.Index = Convert.ToInt32(data[row, 0]); col += 2;
+		        			        	item.Type = Convert.ToInt16(data[row, 2]); col++;
+		        			        	item.Goal = Convert.ToInt16(data[row, 3]); col++;
+		        			        	item.Prefab_Name = Convert.ToString(data[row, 4]); col++;
+		        			        	item.Name = Convert.ToString(data[row, 5]); col++;
 
 		        			        	
 		        	        	// A duplicate Index throws, which the catch below reports at the
