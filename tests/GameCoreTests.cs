@@ -14,7 +14,7 @@ public class GameCoreTests
         public override void Exit() { Log.Add("exit " + Name); }
     }
 
-    public static void Near(Vector3 e, Vector3 a) => Assert.True((e - a).magnitude < 1e-3f, e + " != " + a);
+    internal static void Near(Vector3 e, Vector3 a) => Assert.True((e - a).magnitude < 1e-3f, e + " != " + a);
 
     // E11
     [Fact]
