@@ -203,7 +203,8 @@ public class ProtocolTests
 		Protocol[] messages = { Command("one"), IDL.SystemDateTime.CreateInstance(), Command("three") };
 		for (int i = 0; i < messages.Length; i++)
 			messages[i].m_nTag = i + 1;
-		byte[] wire = messages.SelectMany(m => Wire(m)).ToArray();
+		// bytes before the first header are skipped, however the stream is split
+		byte[] wire = new byte[] { 0, 0xff, 0x13, 0xfe }.Concat(messages.SelectMany(m => Wire(m))).ToArray();
 
 		PacketBuffer buffer = new PacketBuffer();
 		Packet packet = new Packet();
@@ -217,14 +218,6 @@ public class ProtocolTests
 		}
 		Assert.Equal(new long[] { 1, 2, 3 }, got.Select(p => p.m_nTag));
 		Assert.Equal("three", ((WSServerCommandReq)got[2]).m_Name);
-	}
-
-	// B2
-	[Fact]
-	public void BytesBeforeAHeaderAreSkipped()
-	{
-		byte[] wire = new byte[] { 0, 0xff, 0x13, 0xfe }.Concat(Wire(Command("after"))).ToArray();
-		Assert.Equal("after", ((WSServerCommandReq)ReadBack(wire)).m_Name);
 	}
 
 	static byte[] HeaderAndInt(short index, ulong hash)

@@ -74,7 +74,7 @@ namespace ReaL
 	        }
 	        else
 	        {
-	            if (_Buffer.Count >= readPacket.getPacketSize())
+	            if (_Buffer.Count - removeSize >= readPacket.getPacketSize())
 	            {
 					endPos = readPacket.getPacketSize();
 					_Buffer.RemoveRange(0, endPos + removeSize);
