@@ -1,13 +1,11 @@
 // Stand-in for the page-curl book asset's AutoFlip: a book of PageCount pages that flips one page
-// at a time, at once; CurrentPage says which page is open, and OnFlip is called after each flip.
+// at a time, at once; CurrentPage says which page is open.
 using UnityEngine;
-using UnityEngine.Events;
 
 public class AutoFlip : MonoBehaviour
 {
     public int PageCount = 3;
     public int CurrentPage;
-    public UnityEvent OnFlip { get; set; } = new UnityEvent();
 
     public void FlipRightPage()
     {
@@ -15,7 +13,6 @@ public class AutoFlip : MonoBehaviour
             return;
 
         CurrentPage++;
-        OnFlip.Invoke();
     }
 
     public void FlipLeftPage()
@@ -24,6 +21,5 @@ public class AutoFlip : MonoBehaviour
             return;
 
         CurrentPage--;
-        OnFlip.Invoke();
     }
 }

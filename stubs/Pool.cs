@@ -53,10 +53,4 @@ public static class ObjectPool
         obj.SetActive(false);
         s_Pooled[prefab].Add(obj);
     }
-
-    public static int CountPooled(GameObject prefab)
-    {
-        List<GameObject> pooled;
-        return s_Pooled.TryGetValue(prefab, out pooled) ? pooled.Count : 0;
-    }
 }

@@ -1,13 +1,12 @@
 // Stand-in for the SoundManager audio plugin: keeps what would be heard instead of playing it.
 // Music is the music playing; PlayedSounds lists the sounds played while sound was not muted
-// (a host may clear it), LastSound is the last of them.
+// (a host may clear it).
 using System.Collections.Generic;
 
 public static class SoundManager
 {
     public class Sound
     {
-        public string Name;
         public float Volume = 1f;
 
         public void SetVolume(float volume)
@@ -22,7 +21,6 @@ public static class SoundManager
     public static float MusicVolume = 1f;
     public static float SoundVolume = 1f;
     public static readonly List<string> PlayedSounds = new List<string>();
-    public static string LastSound;
 
     public static void PlayMusic(string name)
     {
@@ -34,9 +32,8 @@ public static class SoundManager
         if (!SoundMuted)
         {
             PlayedSounds.Add(name);
-            LastSound = name;
         }
-        return new Sound { Name = name };
+        return new Sound();
     }
 
     public static void SetMusicMuted(bool mute)

@@ -1,130 +1,83 @@
-using System.Collections;
-using System.Collections.Generic;
+using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
-// What the game's code needs from the engine stand-in: Unity's message order, coroutines on simulated
-// time, Instantiate's copies and raycasts from the main camera.
+// What the game's code needs from the engine stand-in, through the game's own classes: Instantiate's
+// copies, coroutines on simulated time, Start before the first Update, and raycasts from the camera.
 [Collection("Engine")]
-public class EngineTests
+public class EngineTests : IDisposable
 {
-    private class Probe : MonoBehaviour
-    {
-        public List<string> Log = new List<string>();
-        [SerializeField] private GameObject m_Inner;
-        public bool Go;
+    readonly string m_Dir = Path.Combine(Path.GetTempPath(), "engine-tests-" + Guid.NewGuid().ToString("N"));
 
-        public GameObject Inner { get { return m_Inner; } set { m_Inner = value; } }
-
-        void Awake() { Log.Add("Awake"); }
-        void OnEnable() { Log.Add("OnEnable"); }
-        void Start() { Log.Add("Start"); }
-        void Update() { Log.Add("Update"); }
-        void LateUpdate() { Log.Add("LateUpdate"); }
-        void OnDisable() { Log.Add("OnDisable"); }
-        void OnDestroy() { Log.Add("OnDestroy"); }
-
-        public IEnumerator Run()
-        {
-            Log.Add("begin");
-            yield return new WaitForSeconds(0.5f);
-            Log.Add("waited");
-            yield return new WaitUntil(() => Go);
-            Log.Add("done");
-        }
-    }
-
-    [Fact]
-    public void MessagesRunInUnityOrderAndDestroyWaitsForTheFrameEnd()
+    public void Dispose()
     {
         Engine.Reset();
-        GameObject root = new GameObject("root");
-        root.SetActive(false);
-        GameObject child = new GameObject("child");
-        child.transform.SetParent(root.transform);
-        Probe probe = child.AddComponent<Probe>();
-        Assert.Empty(probe.Log);
-
-        root.SetActive(true);
-        Assert.Equal(new[] { "Awake", "OnEnable" }, probe.Log);
-        Engine.Frame();
-        Engine.Frame();
-        Assert.Equal(new[] { "Awake", "OnEnable", "Start", "Update", "LateUpdate", "Update", "LateUpdate" }, probe.Log);
-
-        probe.Log.Clear();
-        Object.Destroy(root);
-        Assert.True(probe != null);
-        Engine.Frame();
-        Assert.Equal(new[] { "Update", "LateUpdate", "OnDisable", "OnDestroy" }, probe.Log);
-        Assert.True(probe == null && root == null);
+        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
+        if (Directory.Exists(m_Dir))
+            Directory.Delete(m_Dir, true);
     }
 
-    [Fact]
-    public void CoroutineWaitsSimulatedSecondsThenAConditionAndStopsWithItsObject()
+    GameScene Scene()
     {
+        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", m_Dir);
         Engine.Reset();
-        Probe probe = new GameObject("p").AddComponent<Probe>();
-        probe.StartCoroutine(probe.Run());
-        Assert.Contains("begin", probe.Log);
-
-        Engine.Run(0.45f);
-        Assert.DoesNotContain("waited", probe.Log);
-        Engine.Run(0.1f);
-        Assert.Contains("waited", probe.Log);
-        Engine.Frame();
-        probe.Go = true;
-        Engine.Frame();
-        Assert.Contains("done", probe.Log);
-
-        probe.Log.Clear();
-        probe.Go = false;
-        probe.StartCoroutine(probe.Run());
-        probe.gameObject.SetActive(false);
-        probe.gameObject.SetActive(true);
-        Engine.Run(1f);
-        Assert.DoesNotContain("waited", probe.Log);
+        GameScene s = GameScene.Build();
+        s.Settle();
+        return s;
     }
 
+    // The copy's _defaultSprite is the copy's own child, and it stays swollen for 0.1 s of simulated time.
     [Fact]
-    public void InstantiateCopiesTheHierarchyAndPointsInnerReferencesIntoTheCopy()
+    public void ASpawnedDogSwellsItsOwnSpriteForATenthOfASecond()
     {
-        Engine.Reset();
-        GameObject prefab = new GameObject("Unit");
-        prefab.SetActive(false);
-        GameObject inner = new GameObject("Sprite");
-        inner.transform.SetParent(prefab.transform);
-        Probe probe = prefab.AddComponent<Probe>();
-        probe.Inner = inner;
-        Resources.Register("Prefab/Unit", prefab);
+        Scene();
+        GameObject prefab = (GameObject)Resources.Load("Prefab/Unit/Dog");
+        DogUnit dog = prefab.Spawn(Vector3.zero).GetComponent<DogUnit>();
+        Transform sprite = dog.transform.GetChild(0);
 
-        GameObject copy = Object.Instantiate(Resources.Load("Prefab/Unit") as GameObject);
-        Probe copied = copy.GetComponent<Probe>();
-        Assert.NotSame(probe, copied);
-        Assert.Same(copy.transform.GetChild(0).gameObject, copied.Inner);
-        Assert.True(copy.activeSelf);
-        Assert.Equal(new[] { "Awake", "OnEnable" }, copied.Log);
-        Assert.Empty(probe.Log);
+        dog.ScaleEffect();
+        Assert.Equal(Vector3.one * 1.2f, sprite.localScale);
+        Assert.Equal(Vector3.one, prefab.transform.GetChild(0).localScale);
+        Engine.Run(0.08f);
+        Assert.Equal(Vector3.one * 1.2f, sprite.localScale);
+        Engine.Run(0.03f);
+        Assert.Equal(Vector3.one, sprite.localScale);
     }
 
+    // ParticleAutoDestroyer's Update reads the systems its Start collected.
     [Fact]
-    public void RaycastFromTheMainCameraHitsTheBoxUnderAScreenPoint()
+    public void ASpentEffectIsGoneAfterItsFirstFrame()
     {
         Engine.Reset();
-        GameObject cameraObject = new GameObject("Main Camera") { tag = "MainCamera" };
-        cameraObject.transform.position = new Vector3(0, 0, -10);
-        Camera camera = cameraObject.AddComponent<Camera>();
-        camera.orthographic = true;
-        GameObject box = new GameObject("cell");
-        box.transform.position = new Vector3(2, 3, 0);
-        box.transform.localScale = new Vector3(0.5f, 0.5f, 1);
-        box.AddComponent<BoxCollider>();
+        GameObject fx = new GameObject("Effect");
+        fx.AddComponent<ParticleAutoDestroyer>();
+        ParticleSystem sparks = new GameObject("Sparks").AddComponent<ParticleSystem>();
+        sparks.transform.SetParent(fx.transform);
+        sparks.Stop();
 
-        Vector3 screen = Camera.main.WorldToScreenPoint(new Vector3(2.2f, 2.8f, 0));
-        Assert.True(Physics.Raycast(Camera.main.ScreenPointToRay(screen), out RaycastHit hit));
-        Assert.Same(box.transform, hit.transform);
-        Assert.Equal(9.2f, hit.distance, 3);
+        Engine.Frame();
+        Assert.True(fx == null);
+    }
 
-        screen = Camera.main.WorldToScreenPoint(new Vector3(2.3f, 3, 0));
-        Assert.False(Physics.Raycast(Camera.main.ScreenPointToRay(screen), out hit));
+    // A cell's box reaches half a cell (0.6) from its centre: a tap 0.65 below the bottom row misses
+    // the board, one 0.55 below hits the cat's cell.
+    [Fact]
+    public void ATapJustBelowTheBoardMissesAndJustInsideItMovesTheCat()
+    {
+        GameScene s = Scene();
+        s.Game.SelectStage(3);
+        s.Press("Play");
+        s.Settle();
+        Grid cell = s.Cell(4, 0);
+        Entity cat = BattleLib.Instance.GetEntity(cell.GetChildUnit());
+
+        Input.SetMouseClick(Camera.main.WorldToScreenPoint(cell.transform.position + new Vector3(0, -0.65f, 0)));
+        s.Settle();
+        Assert.Equal(cell.transform.position, cat.transform.position);
+
+        Input.SetMouseClick(Camera.main.WorldToScreenPoint(cell.transform.position + new Vector3(0, -0.55f, 0)));
+        s.Settle();
+        Assert.Equal(s.Cell(4, 2).transform.position, cat.transform.position);
     }
 }

@@ -1,5 +1,5 @@
-// Stand-in for the Google Mobile Ads plugin's BannerView (GoogleMobileAds.Api): LoadAd marks it
-// loaded; Show prints a line, counts it in ShowCount and sets IsShown; Destroy hides it.
+// Stand-in for the Google Mobile Ads plugin's BannerView (GoogleMobileAds.Api): LoadAd loads
+// nothing (no network); Show prints a line and counts it in ShowCount.
 using System;
 
 namespace GoogleMobileAds.Api
@@ -14,24 +14,15 @@ namespace GoogleMobileAds.Api
         }
 
         public AdPosition Position { get; private set; }
-        public bool IsLoaded { get; private set; }
-        public bool IsShown { get; private set; }
 
         public void LoadAd(AdRequest request)
         {
-            IsLoaded = true;
         }
 
         public void Show()
         {
             Console.WriteLine("Banner ad shown: " + Position);
-            IsShown = true;
             ShowCount++;
-        }
-
-        public void Destroy()
-        {
-            IsShown = false;
         }
     }
 }

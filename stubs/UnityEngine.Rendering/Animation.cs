@@ -14,7 +14,6 @@ namespace UnityEngine
     public class AnimationState
     {
         public string name;
-        public AnimationClip clip;
         public bool enabled;
     }
 
@@ -24,7 +23,7 @@ namespace UnityEngine
 
         public void AddClip(AnimationClip clip, string newName)
         {
-            m_States.Add(new AnimationState { name = newName, clip = clip });
+            m_States.Add(new AnimationState { name = newName });
         }
 
         // Plays the named clip and stops the others; false when there is no such clip.
@@ -38,12 +37,6 @@ namespace UnityEngine
                     played = state;
             }
             return played != null;
-        }
-
-        public void Stop()
-        {
-            foreach (AnimationState state in m_States)
-                state.enabled = false;
         }
 
         public bool IsPlaying(string name)

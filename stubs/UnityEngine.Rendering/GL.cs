@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.GL (Unity engine): records what is drawn instead of drawing it, so a
-// host or test can read the vertices, their colours and the number of lines drawn since
-// ClearRecord.
+// host or test can read the vertices and the number of lines drawn since ClearRecord; colours
+// are not kept.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -10,17 +10,14 @@ namespace UnityEngine
         public const int LINES = 1;
 
         public static readonly List<Vector3> Vertices = new List<Vector3>();
-        public static readonly List<Color> Colors = new List<Color>();
         public static int LineCount;
 
         private static int s_Mode;
         private static int s_BeginIndex;
-        private static Color s_Color = UnityEngine.Color.white;
 
         public static void ClearRecord()
         {
             Vertices.Clear();
-            Colors.Clear();
             LineCount = 0;
         }
 
@@ -46,13 +43,11 @@ namespace UnityEngine
 
         public static void Color(Color c)
         {
-            s_Color = c;
         }
 
         public static void Vertex(Vector3 v)
         {
             Vertices.Add(v);
-            Colors.Add(s_Color);
         }
     }
 }

@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine.Mesh and UnityEngine.MeshFilter (Unity engine): vertex, UV, triangle
-// and normal arrays as the code sets them.
+// Stand-in for UnityEngine.Mesh and UnityEngine.MeshFilter (Unity engine): vertex, UV and
+// triangle arrays as the code sets them.
 namespace UnityEngine
 {
     public class Mesh : Object
@@ -7,7 +7,6 @@ namespace UnityEngine
         private Vector3[] m_Vertices = new Vector3[0];
         private Vector2[] m_UV = new Vector2[0];
         private int[] m_Triangles = new int[0];
-        private Vector3[] m_Normals = new Vector3[0];
 
         // The arrays are copied in and out, as Unity does.
         public Vector3[] vertices
@@ -28,30 +27,11 @@ namespace UnityEngine
             set { m_Triangles = (int[])value.Clone(); }
         }
 
-        public Vector3[] normals
-        {
-            get { return (Vector3[])m_Normals.Clone(); }
-            set { m_Normals = (Vector3[])value.Clone(); }
-        }
-
-        // Each vertex gets the normalised sum of the normals of the triangles that use it.
+        // No normals or bounds are kept: nothing reads them.
         public void RecalculateNormals()
         {
-            Vector3[] normals = new Vector3[m_Vertices.Length];
-            for (int i = 0; i + 2 < m_Triangles.Length; i += 3)
-            {
-                int a = m_Triangles[i], b = m_Triangles[i + 1], c = m_Triangles[i + 2];
-                Vector3 normal = Vector3.Cross(m_Vertices[b] - m_Vertices[a], m_Vertices[c] - m_Vertices[a]);
-                normals[a] += normal;
-                normals[b] += normal;
-                normals[c] += normal;
-            }
-            for (int i = 0; i < normals.Length; i++)
-                normals[i] = normals[i].normalized;
-            m_Normals = normals;
         }
 
-        // No bounds are kept: nothing reads them.
         public void RecalculateBounds()
         {
         }
@@ -63,7 +43,6 @@ namespace UnityEngine
             copy.m_Vertices = m_Vertices;
             copy.m_UV = m_UV;
             copy.m_Triangles = m_Triangles;
-            copy.m_Normals = m_Normals;
             return copy;
         }
     }

@@ -8,11 +8,6 @@ namespace UnityEngine
     {
         [NonSerialized] private bool m_IsPlaying = true;
 
-        public bool isPlaying
-        {
-            get { return m_IsPlaying; }
-        }
-
         public void Play()
         {
             m_IsPlaying = true;

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Renderer, MeshRenderer and SpriteRenderer (Unity engine): they hold
-// their materials, sprite and colour; nothing is drawn.
+// their materials and sprite; nothing is drawn.
 namespace UnityEngine
 {
     public class Renderer : Component
@@ -12,18 +12,6 @@ namespace UnityEngine
         {
             get { return m_Enabled; }
             set { m_Enabled = value; }
-        }
-
-        public Material sharedMaterial
-        {
-            get { return m_Materials.Length > 0 ? m_Materials[0] : null; }
-            set { m_Materials = new Material[] { value }; m_Instanced = false; }
-        }
-
-        public Material[] sharedMaterials
-        {
-            get { return (Material[])m_Materials.Clone(); }
-            set { m_Materials = (Material[])value.Clone(); m_Instanced = false; }
         }
 
         // As in Unity, the first read gives this renderer its own copies of the shared materials;
@@ -73,23 +61,11 @@ namespace UnityEngine
     public class SpriteRenderer : Renderer
     {
         [SerializeField] private Sprite m_Sprite;
-        [SerializeField] private Color m_Color = Color.white;
-
-        public SpriteRenderer()
-        {
-            sharedMaterial = new Material(Shader.Find("Sprites/Default"));
-        }
 
         public Sprite sprite
         {
             get { return m_Sprite; }
             set { m_Sprite = value; }
-        }
-
-        public Color color
-        {
-            get { return m_Color; }
-            set { m_Color = value; }
         }
     }
 }

@@ -11,6 +11,6 @@ namespace UnityEngine.UI
         }
 
         // Listeners added at run time are not copied by Instantiate, as in Unity.
-        public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
+        public ButtonClickedEvent onClick { get; } = new ButtonClickedEvent();
     }
 }

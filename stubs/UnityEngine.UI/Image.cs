@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.UI.Image (Unity UI): shows a sprite; enabled says whether it is drawn.
 namespace UnityEngine.UI
 {
-    public class Image : Graphic
+    public class Image : MonoBehaviour
     {
         [SerializeField] private Sprite m_Sprite;
 

@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.UI.Text (Unity UI): a label that holds the string it shows.
 namespace UnityEngine.UI
 {
-    public class Text : Graphic
+    public class Text : MonoBehaviour
     {
         [SerializeField] private string m_Text = "";
 

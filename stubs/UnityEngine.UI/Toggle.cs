@@ -11,7 +11,7 @@ namespace UnityEngine.UI
         }
 
         // Listeners added at run time are not copied by Instantiate, as in Unity.
-        public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
+        public ToggleEvent onValueChanged { get; } = new ToggleEvent();
 
         [SerializeField] private bool m_IsOn;
 

@@ -23,7 +23,8 @@ namespace UnityEngine
 
         public T GetComponentInChildren<T>()
         {
-            return m_GameObject.GetComponentInChildren<T>();
+            T[] found = m_GameObject.GetComponentsInChildren<T>();
+            return found.Length > 0 ? found[0] : default(T);
         }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
@@ -33,7 +34,15 @@ namespace UnityEngine
 
         public T GetComponentInParent<T>()
         {
-            return m_GameObject.GetComponentInParent<T>();
+            for (Transform t = transform; t != null; t = t.m_Parent)
+            {
+                if (!t.m_GameObject.activeInHierarchy)
+                    continue;
+                T found = t.m_GameObject.GetComponent<T>();
+                if (found != null)
+                    return found;
+            }
+            return default(T);
         }
     }
 

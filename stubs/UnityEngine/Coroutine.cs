@@ -1,16 +1,12 @@
-// Stand-in for UnityEngine.YieldInstruction, Coroutine, WaitForSeconds, CustomYieldInstruction and
-// WaitUntil (Unity engine): what a coroutine yields, run by the frame loop on simulated time.
+// Stand-in for UnityEngine.Coroutine, WaitForSeconds and WaitUntil (Unity engine): what a coroutine
+// yields, run by the frame loop on simulated time.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class YieldInstruction
-    {
-    }
-
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal MonoBehaviour m_Owner;
         internal bool m_Finished;
@@ -76,7 +72,7 @@ namespace UnityEngine
         }
     }
 
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal float m_Seconds;
 
@@ -86,23 +82,8 @@ namespace UnityEngine
         }
     }
 
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-
-        public object Current { get { return null; } }
-
-        public bool MoveNext()
-        {
-            return keepWaiting;
-        }
-
-        public void Reset()
-        {
-        }
-    }
-
-    public sealed class WaitUntil : CustomYieldInstruction
+    // Runs as a nested IEnumerator that goes on while the predicate is false.
+    public sealed class WaitUntil : IEnumerator
     {
         private Func<bool> m_Predicate;
 
@@ -111,6 +92,15 @@ namespace UnityEngine
             m_Predicate = predicate;
         }
 
-        public override bool keepWaiting { get { return !m_Predicate(); } }
+        public object Current { get { return null; } }
+
+        public bool MoveNext()
+        {
+            return !m_Predicate();
+        }
+
+        public void Reset()
+        {
+        }
     }
 }

@@ -20,7 +20,7 @@ namespace UnityEngine
         internal static List<GameObject> s_Objects = new List<GameObject>();
         internal static List<Coroutine> s_Coroutines = new List<Coroutine>();
         internal static List<InvokeEntry> s_Invokes = new List<InvokeEntry>();
-        private static List<KeyValuePair<Object, double>> s_Pending = new List<KeyValuePair<Object, double>>();
+        private static List<Object> s_Pending = new List<Object>();
         private static Dictionary<KeyValuePair<Type, string>, MethodInfo> s_Methods = new Dictionary<KeyValuePair<Type, string>, MethodInfo>();
 
         // Set by Application.Quit.
@@ -38,9 +38,7 @@ namespace UnityEngine
                 if (behaviour.m_Live && !behaviour.m_Started)
                 {
                     behaviour.m_Started = true;
-                    object result = Call(behaviour, "Start");
-                    if (result is IEnumerator routine)
-                        behaviour.StartCoroutine(routine);
+                    Call(behaviour, "Start");
                 }
             }
             foreach (MonoBehaviour behaviour in LiveBehaviours())
@@ -57,7 +55,7 @@ namespace UnityEngine
             foreach (InvokeEntry entry in s_Invokes.ToArray())
             {
                 if (entry.m_Time <= Time.s_Time + 1e-6 && s_Invokes.Remove(entry) && !entry.m_Target.m_Destroyed
-                    && !CallMethod(entry.m_Target, entry.m_Method, null))
+                    && !Call(entry.m_Target, entry.m_Method))
                     Debug.LogError("Trying to Invoke method: " + entry.m_Target.GetType().Name + "." + entry.m_Method + " couldn't be called.");
             }
             foreach (MonoBehaviour behaviour in LiveBehaviours())
@@ -82,10 +80,10 @@ namespace UnityEngine
                 if (behaviour.m_Live)
                     Call(behaviour, "OnGUI");
             }
-            List<KeyValuePair<Object, double>> due = s_Pending.FindAll(p => p.Value <= Time.s_Time + 1e-6);
-            s_Pending.RemoveAll(p => p.Value <= Time.s_Time + 1e-6);
-            foreach (KeyValuePair<Object, double> pending in due)
-                DestroyNow(pending.Key);
+            Object[] due = s_Pending.ToArray();
+            s_Pending.Clear();
+            foreach (Object pending in due)
+                DestroyNow(pending);
             Input.Clear();
         }
 
@@ -178,10 +176,10 @@ namespace UnityEngine
             }
         }
 
-        internal static void DestroyLater(Object obj, float t)
+        internal static void DestroyLater(Object obj)
         {
             if (!ReferenceEquals(obj, null))
-                s_Pending.Add(new KeyValuePair<Object, double>(obj, Time.s_Time + t));
+                s_Pending.Add(obj);
         }
 
         internal static void DestroyNow(Object obj)
@@ -197,15 +195,12 @@ namespace UnityEngine
                     foreach (Component component in each.m_Components.ToArray())
                         Disable(component);
                 }
-                foreach (GameObject each in tree)
-                {
-                    foreach (Component component in each.m_Components.ToArray())
-                        DestroyComponent(component);
-                }
                 if (go.m_Transform.m_Parent != null)
                     go.m_Transform.m_Parent.m_Children.Remove(go.m_Transform);
                 foreach (GameObject each in tree)
                 {
+                    foreach (Component component in each.m_Components)
+                        component.m_Destroyed = true;
                     each.m_Destroyed = true;
                     s_Objects.Remove(each);
                 }
@@ -215,7 +210,7 @@ namespace UnityEngine
                 if (component is Transform)
                     return;
                 Disable(component);
-                DestroyComponent(component);
+                component.m_Destroyed = true;
                 component.m_GameObject.m_Components.Remove(component);
             }
             else
@@ -244,48 +239,22 @@ namespace UnityEngine
             }
         }
 
-        private static void DestroyComponent(Component component)
-        {
-            if (component is MonoBehaviour behaviour && behaviour.m_Awoken)
-                Call(behaviour, "OnDestroy");
-            component.m_Destroyed = true;
-        }
-
-        // Calls a message method (any access, declared on the type or a base class); null when it has none.
-        private static object Call(MonoBehaviour behaviour, string name)
-        {
-            MethodInfo method = FindMethod(behaviour.GetType(), name);
-            if (method == null || method.GetParameters().Length != 0)
-                return null;
-            return Invoke(behaviour, method, null);
-        }
-
-        // SendMessage and Invoke: false when the object has no such method.
-        internal static bool CallMethod(MonoBehaviour behaviour, string name, object value)
+        // Calls a method without parameters (any access, declared on the type or a base class), for
+        // messages, SendMessage and Invoke; false when the object has none.
+        internal static bool Call(MonoBehaviour behaviour, string name)
         {
             MethodInfo method = FindMethod(behaviour.GetType(), name);
             if (method == null)
                 return false;
-            int count = method.GetParameters().Length;
-            if (count > 1)
-                return false;
-            object result = Invoke(behaviour, method, count == 0 ? null : new object[] { value });
-            if (result is IEnumerator routine)
-                behaviour.StartCoroutine(routine);
-            return true;
-        }
-
-        private static object Invoke(MonoBehaviour behaviour, MethodInfo method, object[] args)
-        {
             try
             {
-                return method.Invoke(behaviour, args);
+                method.Invoke(behaviour, null);
             }
             catch (TargetInvocationException e)
             {
                 Debug.LogException(e.InnerException);
-                return null;
             }
+            return true;
         }
 
         private static MethodInfo FindMethod(Type type, string name)
@@ -297,7 +266,7 @@ namespace UnityEngine
             {
                 foreach (MethodInfo method in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (method.Name == name && !method.IsGenericMethodDefinition && method.GetParameters().Length <= 1)
+                    if (method.Name == name && !method.IsGenericMethodDefinition && method.GetParameters().Length == 0)
                     {
                         found = method;
                         break;
@@ -314,9 +283,7 @@ namespace UnityEngine
         // and their serialized fields; references into the original hierarchy point into the copy.
         internal static Object Clone(Object original)
         {
-            GameObject source = original as GameObject ?? (original as Component)?.m_GameObject;
-            if (source == null)
-                return original.ShallowCopy();
+            GameObject source = original as GameObject ?? ((Component)original).m_GameObject;
             Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
             GameObject copy = CopyTree(source, map);
             copy.name = source.name + "(Clone)";

@@ -12,10 +12,6 @@ namespace UnityEngine
         // a registered prefab: never part of the scene, only copied
         [NonSerialized] internal bool m_IsAsset;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -84,12 +80,6 @@ namespace UnityEngine
             return result.ToArray();
         }
 
-        public T GetComponentInChildren<T>()
-        {
-            T[] found = GetComponentsInChildren<T>();
-            return found.Length > 0 ? found[0] : default(T);
-        }
-
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             List<T> result = new List<T>();
@@ -110,21 +100,8 @@ namespace UnityEngine
                 CollectInChildren(child.m_GameObject, includeInactive, result);
         }
 
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = m_Transform; t != null; t = t.m_Parent)
-            {
-                if (!t.m_GameObject.activeInHierarchy)
-                    continue;
-                T found = t.m_GameObject.GetComponent<T>();
-                if (found != null)
-                    return found;
-            }
-            return default(T);
-        }
-
         // Calls the method on every MonoBehaviour of this object, private ones too; inactive objects get nothing.
-        public void SendMessage(string methodName, object value = null)
+        public void SendMessage(string methodName)
         {
             if (!activeInHierarchy)
                 return;
@@ -132,7 +109,7 @@ namespace UnityEngine
             foreach (Component component in m_Components.ToArray())
             {
                 if (component is MonoBehaviour behaviour && !behaviour.m_Destroyed)
-                    received |= Engine.CallMethod(behaviour, methodName, value);
+                    received |= Engine.Call(behaviour, methodName);
             }
             if (!received)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");

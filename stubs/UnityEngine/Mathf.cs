@@ -9,12 +9,10 @@ namespace UnityEngine
         public const float Epsilon = 1.401298E-45f;
 
         public static float Abs(float f) { return System.Math.Abs(f); }
-        public static int Abs(int value) { return System.Math.Abs(value); }
         public static float Sin(float f) { return (float)System.Math.Sin(f); }
         public static float Cos(float f) { return (float)System.Math.Cos(f); }
         public static float Sqrt(float f) { return (float)System.Math.Sqrt(f); }
         public static float Acos(float f) { return (float)System.Math.Acos(f); }
-        public static float Atan2(float y, float x) { return (float)System.Math.Atan2(y, x); }
         public static float Min(float a, float b) { return a < b ? a : b; }
         public static float Max(float a, float b) { return a > b ? a : b; }
         public static int FloorToInt(float f) { return (int)System.Math.Floor(f); }

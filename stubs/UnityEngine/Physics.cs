@@ -26,8 +26,6 @@ namespace UnityEngine
 
     public class Collider : Component
     {
-        public bool enabled { get; set; } = true;
-
         // Distance along the ray to where it enters the collider, or -1 when it misses.
         internal virtual float Intersect(Ray ray)
         {
@@ -70,11 +68,11 @@ namespace UnityEngine
 
     public static class Physics
     {
-        // The nearest enabled collider on an active object that the ray meets within maxDistance.
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity)
+        // The nearest collider on an active object that the ray meets.
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo)
         {
             hitInfo = new RaycastHit();
-            float best = maxDistance;
+            float best = float.PositiveInfinity;
             bool hit = false;
             foreach (GameObject go in Engine.s_Objects)
             {
@@ -82,8 +80,6 @@ namespace UnityEngine
                     continue;
                 foreach (Collider collider in go.GetComponents<Collider>())
                 {
-                    if (!collider.enabled)
-                        continue;
                     float distance = collider.Intersect(ray);
                     if (distance >= 0f && distance <= best)
                     {

@@ -39,9 +39,9 @@ namespace UnityEngine
             return Values.ContainsKey(key);
         }
 
-        public static string GetString(string key, string defaultValue = "")
+        public static string GetString(string key)
         {
-            return Values.TryGetValue(key, out string value) ? value : defaultValue;
+            return Values.TryGetValue(key, out string value) ? value : "";
         }
 
         public static void SetString(string key, string value)

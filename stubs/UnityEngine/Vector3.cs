@@ -30,7 +30,7 @@ namespace UnityEngine
 
         public float magnitude { get { return Mathf.Sqrt(x * x + y * y + z * z); } }
         public float sqrMagnitude { get { return x * x + y * y + z * z; } }
-        public Vector3 normalized { get { return Normalize(this); } }
+        public Vector3 normalized { get { float mag = magnitude; return mag > 1E-05f ? this / mag : zero; } }
 
         public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
         public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
@@ -51,12 +51,6 @@ namespace UnityEngine
         }
 
         public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
-
-        public static Vector3 Normalize(Vector3 v)
-        {
-            float mag = v.magnitude;
-            return mag > 1E-05f ? v / mag : zero;
-        }
 
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
         {
