@@ -53,6 +53,7 @@ public class FiniteStateMachine
         if ( _currentState == _nextState1 )
         {
             _currentStateExecute = true;
+            _nextState1 = null;
         }
     }
 
@@ -76,6 +77,7 @@ public class FiniteStateMachine
             if (_currentState != null)
             {
                 _currentState.Exit();
+                _currentState = null;
             }
 
             // 2. 다음 상태에 넘어가야  할 상태가 Null 이면 '기본상태'로 전환된다.

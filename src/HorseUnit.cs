@@ -133,7 +133,7 @@ public class HorseUnit : Unit
     {
         int moveX = x;
         int moveY = y;
-        for (int i = 0; i < GameManager.s_Instance.gridHeight - 1; i++)
+        for (int i = 0; i < System.Math.Max(GameManager.s_Instance.gridWidth, GameManager.s_Instance.gridHeight) - 1; i++)
         {
             int backupX = moveX;
             int backupY = moveY;

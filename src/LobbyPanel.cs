@@ -54,6 +54,6 @@ public class LobbyPanel : MenuPanel                  // extends MenuPanel
 
     public void HideStageList()
     {
-        MenuManager.s_Instance.OnShowOptionPopup();
+        GameManager.s_Instance.HideStageList();
     }
 }

@@ -36,7 +36,7 @@ public class Preview : MonoBehaviour {
         {
             case 100: ImageList[idx].sprite = spriteList[10]; break;
             case 101: ImageList[idx].sprite = spriteList[11]; break;
-            case 102: ImageList[idx].sprite = spriteList[14]; break;
+            case 102: if (ImageList[idx].enabled) return; ImageList[idx].sprite = spriteList[14]; break;
             case 104: ImageList[idx].sprite = spriteList[12]; break;
             case 105: ImageList[idx].sprite = spriteList[13]; break;
             default: ImageList[idx].sprite = spriteList[index - 1]; break;

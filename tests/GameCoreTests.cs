@@ -43,6 +43,33 @@ public class GameCoreTests
         Assert.Throws<System.ArgumentException>(() => fsm.AddState("A", new IState()));
     }
 
+    // E11: a finished state with nothing to follow is left for good; asking for the current state
+    // queues nothing, so the default follows it.
+    [Fact]
+    public void StateMachineLeavesAFinishedStateAndQueuesNotTheCurrentOne()
+    {
+        var log = new List<string>();
+        var fsm = new FiniteStateMachine();
+        var a = new Rec { Name = "A", Log = log };
+        fsm.AddState("A", a);
+        fsm.AddState("B", new Rec { Name = "B", Log = log });
+        fsm.SetCurrentState("A");
+        fsm.Update();
+        fsm.Update();
+        fsm.Update();
+        a.Keep = true;
+        fsm.SetDefaultState("B");
+        fsm.SetCurrentState("A");
+        fsm.Update();
+        fsm.SetCurrentState("A");
+        fsm.Update();
+        a.Keep = false;
+        fsm.Update();
+        fsm.Update();
+        Assert.Equal(new[] { "enter A", "exec A", "exit A", "enter A", "exec A", "exec A", "exec A",
+            "exit A", "enter B", "exec B" }, log);
+    }
+
     // E12: once an interval, not on every Update after the first one.
     [Fact]
     public void IntervalFiresOnceAnInterval()

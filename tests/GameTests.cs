@@ -149,6 +149,17 @@ public class GameTests : IDisposable
     }
 
     [Fact]
+    public void A2_LobbysHideStageListHidesTheListInsteadOfOpeningTheOptions()
+    {
+        GameScene s = Start();
+        Press(s, "Stages");
+        s.Menu.GetLobbyPanel().HideStageList();
+        s.Settle();
+        Assert.False(s.StageList.activeSelf || s.Menu.CurrentPanelIsStage());
+        Assert.False(s.OptionPopup.activeSelf);
+    }
+
+    [Fact]
     public void A3_PlayShowsTheBoardAndHintAndATapMovesTheDogRoundTheObstacle()
     {
         GameScene s = Play(2);
@@ -381,6 +392,31 @@ public class GameTests : IDisposable
     }
 
     [Fact]
+    public void PreviewShowsAnimalsStandingOnCommonTiles()
+    {
+        // stage, x, y, the animal's table index on a cell that also gets a Common tile (102)
+        int[,] units = { { 32, 2, 2, 3 }, { 32, 4, 2, 5 }, { 34, 1, 4, 1 }, { 34, 1, 5, 5 }, { 40, 6, 3, 5 },
+            { 44, 2, 3, 1 }, { 44, 3, 3, 7 }, { 45, 3, 4, 1 }, { 45, 4, 3, 3 }, { 45, 4, 4, 5 }, { 45, 3, 3, 7 }, { 54, 6, 3, 3 } };
+        Image unit = null;
+        for (int i = 0; i < units.GetLength(0); i++)
+        {
+            Preview preview = new GameObject("Preview").AddComponent<Preview>();
+            preview.size = units[i, 0] <= 45 ? 7 : 8;
+            preview.spriteList = new Sprite[15];
+            for (int k = 0; k < 15; k++)
+                preview.spriteList[k] = new Sprite { name = "Kind" + k };
+            preview.ImageList = new Image[preview.size * preview.size];
+            for (int k = 0; k < preview.ImageList.Length; k++)
+                preview.ImageList[k] = new GameObject("Image" + k).AddComponent<Image>();
+
+            preview.SettingStage(units[i, 0]);
+            unit = preview.ImageList[units[i, 2] * preview.size + units[i, 1]];
+            Assert.Equal("Kind" + (units[i, 3] - 1), unit.sprite.name);
+        }
+        Assert.True(Quaternion.Euler(0, 0, 90) == unit.transform.rotation);   // stage 54's cat still faces left
+    }
+
+    [Fact]
     public void EachKindMovesByItsRule()
     {
         GameScene s = Play(3);
@@ -457,5 +493,14 @@ public class GameTests : IDisposable
 
         Tap(s, 5, 2);   // input is taken again
         Assert.IsNotType<DogUnit>(At(s, 5, 2));
+    }
+
+    [Fact]
+    public void AHorseRunsToTheEdgeOfABoardWiderThanItIsHigh()
+    {
+        GameScene s = Play(21);
+        s.Game.gridHeight = 5;   // six wide, five high
+        Tap(s, 0, 3);
+        AssertAnimal<HorseUnit>(s, 5, 3, Dir.right);
     }
 }
