@@ -72,15 +72,15 @@ public class DrawLine : MonoBehaviour {
 		GL.Begin( GL.LINES );
 		GL.Color( GridLine_Color );
 		
-		// Each loop draws 2*count+1 lines spanning -count to count; with count 50 and step 1, that
-		// is 101 lines at x = -50, -49 … 50, each running from z = 50 to z = -50.
-		for (int i=0; i<=count*2; i++) 
+		// Each loop draws 2*count/step+1 lines, step apart, spanning -count to count; with count 50
+		// and step 1, that is 101 lines at x = -50, -49 … 50, each running from z = 50 to z = -50.
+		for (int i=0; i<=count*2/step; i++) 
 		{
 			GL.Vertex (new Vector3(-1*count+i*step, GridLine_YPos, count));
 			GL.Vertex (new Vector3(-1*count+i*step, GridLine_YPos, -1*count));
 		}
 		
-		for (int j=0; j<=count*2; j++) 
+		for (int j=0; j<=count*2/step; j++) 
 		{
 			GL.Vertex (new Vector3(-1*count, GridLine_YPos, count-j*step));
 			GL.Vertex (new Vector3(count   , GridLine_YPos, count-j*step));

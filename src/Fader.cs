@@ -206,13 +206,15 @@ public class Fader : MonoBehaviour
         for (int i = 0; i < fadeInfo.Length; ++i)
         {
             // 원래 쉐이더 이름을 저장한다.
-            fadeInfo[i].originShaderName = new string[fadeInfo[i].materialsLen];
+            if (fadeInfo[i].originShaderName == null)
+                fadeInfo[i].originShaderName = new string[fadeInfo[i].materialsLen];
             for (int j = 0; j < fadeInfo[i].materialsLen; ++j)
             {
                 if (fadeInfo[i].smr == null)
                     continue;
 
-                fadeInfo[i].originShaderName[j] = fadeInfo[i].smr.materials[j].shader.name;
+                if (fadeInfo[i].smr.materials[j].shader != TransparentShader || fadeInfo[i].originShaderName[j] == null)
+                    fadeInfo[i].originShaderName[j] = fadeInfo[i].smr.materials[j].shader.name;
                 fadeInfo[i].smr.materials[j].shader = TransparentShader;
             }
         }
@@ -228,7 +230,10 @@ public class Fader : MonoBehaviour
         {
             for (int j = 0; j < fadeInfo[i].materialsLen; ++j)
             {
-                fadeInfo[i].smr.materials[j].SetColor(ColorProperty, new Color(1f, 1f, 1f, inAlpha));
+                if (fadeInfo[i].smr == null)
+                    continue;
+
+                fadeInfo[i].smr.materials[j].SetColor(ColorProperty, new Color(fadeInfo[i].colors[j].r, fadeInfo[i].colors[j].g, fadeInfo[i].colors[j].b, inAlpha));
                 fadeInfo[i].smr.materials[j].shader = Shader.Find(fadeInfo[i].originShaderName[j]);
             }
         }

@@ -21,7 +21,7 @@ public class MaterialUVSetter : MonoBehaviour
 
         for (int i = 0; i < mMeshOfFilter.uv.Length; i++)
         {
-            mOriginalUVs[i] = mMeshOfFilter.uv[i] / TileCountX;
+            mOriginalUVs[i] = new Vector2(mMeshOfFilter.uv[i].x / TileCountX, mMeshOfFilter.uv[i].y / TileCountY);
         }
 
         mUVs = new Vector2[mMeshOfFilter.uv.Length];

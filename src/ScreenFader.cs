@@ -47,6 +47,7 @@ public class ScreenFader : MonoBehaviour
 
         eFadeType = FadeType.FadeOut;
         bIsFading = true;
+        fFadeDir = 1f;
         enabled = true;
     }
 
@@ -58,6 +59,7 @@ public class ScreenFader : MonoBehaviour
         eFadeType = FadeType.FadeOutIn;
         bIsFading = true;
         bIsFadingOut = true;
+        fFadeDir = 1f;
         enabled = true;
     }
 

@@ -4,7 +4,7 @@ public class ShaderUtility
 {
     public static void ChangeShader(Transform kTransform, string szShader, bool bIncluseChilderen)
     {
-        Renderer[] akRenderer = kTransform.GetComponentsInChildren<Renderer>(true);
+        Renderer[] akRenderer = bIncluseChilderen ? kTransform.GetComponentsInChildren<Renderer>(true) : kTransform.gameObject.GetComponents<Renderer>();
         if (akRenderer == null)
         {
             return;

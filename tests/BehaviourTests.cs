@@ -42,6 +42,9 @@ public class BehaviourTests
         var go = Node("fader");
         var r = Node("mesh", go).AddComponent<MeshRenderer>();
         r.material = Mat();
+        var tint = Node("tint", go).AddComponent<MeshRenderer>();
+        tint.material = Mat();
+        tint.material.color = new Color(1f, 0.5f, 0.25f, 1f);
         var fader = go.AddComponent<Fader>();
         fader.TransparentShader = Shader.Find("Transparent/Diffuse");
         var done = new List<bool>();
@@ -55,12 +58,16 @@ public class BehaviourTests
         Engine.Run(0.6f);
         Assert.Equal(new[] { true }, done);
         Assert.Equal(Color.white, r.material.color);
+        Assert.Equal(new Color(1f, 0.5f, 0.25f, 1f), tint.material.color);
         Assert.Equal("Standard", r.material.shader.name);
         fader.SetFadeOut(0.5f);
         Engine.Run(0.6f);
         Assert.Equal(new[] { true, false }, done);
         Assert.Equal(0f, r.material.color.a);
         Assert.False(fader.IsFading());
+        fader.SetFadeIn(0.5f); // from the transparent shader the fade-out left
+        Engine.Run(0.6f);
+        Assert.Equal("Standard", r.material.shader.name);
     }
 
     // E2
@@ -88,6 +95,16 @@ public class BehaviourTests
         sf.FadeOut(() => outs++);
         Engine.Run(1f);
         Assert.Equal((2, 1), (outs, ins));
+        // still enabled, so no OnEnable: each call turns towards opaque itself
+        sf.FadeOutIn(() => outs++, () => ins++);
+        Engine.Run(1f);
+        Assert.Equal((3, 2), (outs, ins));
+        sf.FadeOutIn(() => outs++, () => ins++);
+        Engine.Run(1.3f);
+        Assert.Equal((4, 3), (outs, ins));
+        sf.FadeOut(() => outs++);
+        Engine.Run(1f);
+        Assert.Equal((5, 3), (outs, ins));
     }
 
     // E3: 101 lines along each axis for count 50, step 1.
@@ -105,6 +122,12 @@ public class BehaviourTests
         Assert.Equal(202, GL.LineCount);
         Assert.Equal(new Vector3(-50, 0.1f, 50), GL.Vertices[0]);
         Assert.Equal(new Vector3(50, 0.1f, -50), GL.Vertices[403]);
+        go.GetComponent<DrawLine>().GridLine_Step = 2; // 51 lines along each axis, 2 apart
+        GL.ClearRecord();
+        Engine.Frame();
+        Assert.Equal(102, GL.LineCount);
+        Assert.Equal(new Vector3(50, 0.1f, -50), GL.Vertices[101]);
+        Assert.Equal(new Vector3(50, 0.1f, -50), GL.Vertices[203]);
     }
 
     // E4: five updates in the window, and the crossing frame adds itself.
@@ -269,6 +292,18 @@ public class BehaviourTests
         GameCoreTests.Near(new Vector2(0.4f, 0.6f), uv[0]);
         GameCoreTests.Near(new Vector2(0.6f, 0.8f), uv[2]);
         Assert.True(go.GetComponent<MaterialUVSetter>() == null);
+        // sprite 5 of a 4x2 sheet is column 1 of the bottom row
+        var sheet = Node("sheet");
+        var mesh2 = new Mesh();
+        mesh2.vertices = new Vector3[4];
+        mesh2.uv = new[] { new Vector2(0, 0), new Vector2(1, 0), new Vector2(1, 1), new Vector2(0, 1) };
+        sheet.AddComponent<MeshFilter>().mesh = mesh2;
+        var setter = sheet.AddComponent<MaterialUVSetter>();
+        (setter.TileCountX, setter.TileCountY, setter.SpriteIndex) = (4, 2, 5);
+        sheet.SetActive(true);
+        Engine.Frame();
+        GameCoreTests.Near(new Vector2(0.25f, 0f), sheet.GetComponent<MeshFilter>().mesh.uv[0]);
+        GameCoreTests.Near(new Vector2(0.5f, 0.5f), sheet.GetComponent<MeshFilter>().mesh.uv[2]);
 
         var child = Node("child", go).AddComponent<MeshRenderer>();
         child.materials = new[] { Mat(), Mat() };
@@ -279,6 +314,11 @@ public class BehaviourTests
             Assert.Equal("Unlit/Color", m.shader.name);
             Assert.Equal(Color.red, m.GetColor("_Color"));
         }
+        var own = go.AddComponent<MeshRenderer>();
+        own.material = Mat();
+        ShaderUtility.ChangeShader(go.transform, "Unlit/Texture", false);
+        Assert.Equal("Unlit/Texture", own.material.shader.name);
+        Assert.Equal("Unlit/Color", child.materials[0].shader.name);
     }
 
     // E10

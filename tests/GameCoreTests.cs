@@ -94,6 +94,9 @@ public class GameCoreTests
         Assert.Equal(0, GameCore.Math.AngleDir(Vector3.forward, Vector3.forward, Vector3.up));
         Assert.True(GameCore.Math.InSight(Vector3.zero, Vector3.forward, new Vector3(1, 0, 1), 100f));
         Assert.False(GameCore.Math.InSight(Vector3.zero, Vector3.forward, new Vector3(1, 0, 1), 80f));
+        // facing about 350 degrees, the target about 10: 20 apart across north
+        Assert.True(GameCore.Math.InSight(Vector3.zero, new Vector3(-0.17f, 0, 1), new Vector3(0.17f, 0, 1), 60f));
+        Assert.False(GameCore.Math.InSight(Vector3.zero, new Vector3(-0.17f, 0, 1), new Vector3(0.17f, 0, 1), 30f));
         Assert.True(GameCore.Math.InDistance(Vector3.zero, new Vector3(3, 4, 0), 5.01f));
         Assert.False(GameCore.Math.InDistance(Vector3.zero, new Vector3(3, 4, 0), 5f));
         Assert.Equal(5f, GameCore.Math.ManhattanDistance(new PointF { X = 1.5f, Y = 2 }, new PointF { X = -1, Y = -0.5f }));

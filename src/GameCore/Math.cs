@@ -38,7 +38,8 @@ namespace GameCore
             float selfAngle = Math.ContAngle(UnityEngine.Vector3.forward, dir); //캐릭터 시야 시계방향 각도 구하기            
             float targetAngle = Math.ContAngle(UnityEngine.Vector3.forward, (targetPos - pos).normalized);  //타겟의 각도
 
-            return Mathf.Abs(selfAngle - targetAngle) < sightRange * 0.5f;
+            float diff = Mathf.Abs(selfAngle - targetAngle);
+            return Mathf.Min(diff, 360f - diff) < sightRange * 0.5f;
 	    }
 
          //목표 위치 까지의 거리

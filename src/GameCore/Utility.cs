@@ -85,6 +85,7 @@ namespace GameCore
                 NameValueCollection headers = resp.Headers;
                 string contLength = headers.Get("Content-Length");
                 Int64.TryParse(contLength, out contentLength);
+                resp.Close();
             }
 
             // A file that exists but reports zero length, or omits Content-Length, is reported as
@@ -419,7 +420,7 @@ namespace GameCore
             // A null object yields null instead of throwing.
             if (go == null) return (T)((object)null);
 
-            var comp = (object)go.GetComponent<T>();
+            T comp = go.GetComponent<T>();
 
             if (comp == null)
             {
