@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -16,11 +18,16 @@ public class NetworkTests
 		Protocols.Init();
 	}
 
-	static GateClient Client(int port, List<DisconnectReason> reasons)
+	class ProbeClient : GateClient
 	{
-		GateClient client = new GameObject("client").AddComponent<GateClient>();
+		public Socket Socket { get { return mSocket; } }
+	}
+
+	static ProbeClient Client(int port, List<DisconnectReason> reasons, string ip = "127.0.0.1")
+	{
+		ProbeClient client = new GameObject("client").AddComponent<ProbeClient>();
 		client.Port = port;
-		client.SetIpAddress("127.0.0.1");
+		client.SetIpAddress(ip);
 		client.disconnected = delegate(DisconnectReason reason) { reasons.Add(reason); };
 		Engine.Frame();
 		return client;
@@ -89,11 +96,15 @@ public class NetworkTests
 		int port = ((IPEndPoint)listener.LocalEndpoint).Port;
 		if (expected == DisconnectReason.Cannnot_Connect)
 			listener.Stop();
+		TextWriter console = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(TextWriter.Synchronized(log));
 		try
 		{
 			List<DisconnectReason> reasons = new List<DisconnectReason>();
-			GateClient client = Client(port, reasons);
+			ProbeClient client = Client(port, reasons);
 			client.Send(WSServerCommandReq.CreateInstance(), null);
+			Socket socket = client.Socket;
 			if (expected != DisconnectReason.Cannnot_Connect)
 			{
 				Socket peer = listener.AcceptSocket();
@@ -107,6 +118,110 @@ public class NetworkTests
 			Thread.Sleep(50);
 			Engine.Frame();
 			Assert.Equal(new[] { expected }, reasons);
+			// the socket is closed whatever the reason, and a server's close logs no error
+			Assert.True(socket.SafeHandle.IsClosed);
+			Assert.DoesNotContain("ReceiveComplete", log.ToString());
+		}
+		finally
+		{
+			Console.SetOut(console);
+			listener.Stop();
+		}
+	}
+
+	// Send while the server has not yet taken the connection keeps the one pending socket
+	[Fact]
+	public void SendWhileConnectingOpensOneConnection()
+	{
+		TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+		listener.Start(0);
+		int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+		List<Socket> accepted = new List<Socket>();
+		List<Socket> fillers = new List<Socket>();
+		try
+		{
+			for (int i = 0; i < 2; i++)   // fill the accept queue so that the client's connect waits
+			{
+				fillers.Add(new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp));
+				fillers[i].BeginConnect(IPAddress.Loopback, port, null, null);
+			}
+			Thread.Sleep(100);
+			List<DisconnectReason> reasons = new List<DisconnectReason>();
+			GateClient client = Client(port, reasons);
+			client.Send(WSServerCommandReq.CreateInstance(), null);
+			client.Send(WSServerCommandReq.CreateInstance(), null);
+			Assert.False(client.IsConnected());
+			Thread accept = new Thread(() => { try { while (true) accepted.Add(listener.AcceptSocket()); } catch (Exception) { } });
+			accept.IsBackground = true;
+			accept.Start();
+			FramesUntil(() => client.IsConnected() && accepted.Count >= 3);
+			Thread.Sleep(1000);
+			Engine.Frame();
+			Assert.True(client.IsConnected());
+			Assert.Empty(reasons);
+			Assert.Equal(3, accepted.Count);
+			client.Shutdown(true);
+		}
+		finally
+		{
+			listener.Stop();
+			accepted.Concat(fillers).ToList().ForEach(s => s.Close());
+		}
+	}
+
+	[Fact]
+	public void ConnectsToAnIPv6Address()
+	{
+		TcpListener listener = new TcpListener(IPAddress.IPv6Loopback, 0);
+		listener.Start();
+		try
+		{
+			List<DisconnectReason> reasons = new List<DisconnectReason>();
+			GateClient client = Client(((IPEndPoint)listener.LocalEndpoint).Port, reasons, "::1");
+			client.Send(WSServerCommandReq.CreateInstance(), null);
+			FramesUntil(() => client.IsConnected() || reasons.Count > 0);
+			Assert.True(client.IsConnected());
+			client.Shutdown(true);
+		}
+		finally
+		{
+			listener.Stop();
+		}
+	}
+
+	// more than the socket buffers hold, to a server that reads late: every byte arrives
+	[Fact]
+	public void SendsWhenTheSendBufferIsFull()
+	{
+		TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+		listener.Start();
+		try
+		{
+			GateClient client = Client(((IPEndPoint)listener.LocalEndpoint).Port, new List<DisconnectReason>());
+			client.Send(WSServerCommandReq.CreateInstance(), null);
+			Socket peer = listener.AcceptSocket();
+			FramesUntil(() => client.IsConnected());
+			Engine.Frame();
+			long received = 0;
+			Thread reader = new Thread(() =>
+			{
+				Thread.Sleep(300);
+				byte[] buffer = new byte[65536];
+				int count;
+				while ((count = peer.Receive(buffer)) > 0)
+					received += count;
+			});
+			reader.IsBackground = true;
+			reader.Start();
+			WSServerCommandReq big = WSServerCommandReq.CreateInstance();
+			big.m_Name = new string('x', 3000);
+			long sent = 0;
+			for (int i = 0; i < 4000; i++)
+				sent += client.Send(big, null);
+			client.Shutdown(true);
+			Assert.True(reader.Join(10000));
+			Assert.Equal(4000L * ProtocolTests.Wire(big).Length, sent);
+			Assert.Equal(ProtocolTests.Wire(WSServerCommandReq.CreateInstance()).Length + sent, received);
 		}
 		finally
 		{

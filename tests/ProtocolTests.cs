@@ -220,6 +220,37 @@ public class ProtocolTests
 		Assert.Equal("three", ((WSServerCommandReq)got[2]).m_Name);
 	}
 
+	// a packet with bad size fields or bad compressed data throws once; the packet after it is read
+	[Fact]
+	public void BadPacketIsDroppedAndTheNextIsRead()
+	{
+		byte[] good = Wire(Command("next"));
+		byte[] badSize = Wire(Command("bad"));
+		BitConverter.GetBytes(-1).CopyTo(badSize, 7);
+		byte[] badData = good.Take(3).Concat(BitConverter.GetBytes(2)).Concat(BitConverter.GetBytes(100))
+			.Concat(new byte[] { 0x20, 0, 1, 0xfe, 0xff }).ToArray();
+		foreach (byte[] bad in new[] { badSize, badData })
+		{
+			byte[] wire = bad.Concat(good).ToArray();
+			PacketBuffer buffer = new PacketBuffer();
+			buffer.addBuffer(wire, wire.Length);
+			Packet packet = new Packet();
+			Assert.ThrowsAny<Exception>(() => buffer.readPacket(ref packet));
+			Assert.True(buffer.readPacket(ref packet));
+			Assert.Equal("next", ((WSServerCommandReq)ProtocolBroker.createProtocol(packet)).m_Name);
+		}
+
+		// bytes before a header, the read ends inside its data size field (143: 0x8f)
+		byte[] split = new byte[] { 0, 0, 0 }.Concat(Wire(Command(new string('n', 60)))).ToArray();
+		PacketBuffer parts = new PacketBuffer();
+		Packet read = new Packet();
+		parts.addBuffer(split, 3 + 8);
+		Assert.False(parts.readPacket(ref read));
+		parts.addBuffer(split.Skip(11).ToArray(), split.Length - 11);
+		Assert.True(parts.readPacket(ref read));
+		Assert.Equal(60, ((WSServerCommandReq)ProtocolBroker.createProtocol(read)).m_Name.Length);
+	}
+
 	static byte[] HeaderAndInt(short index, ulong hash)
 	{
 		Packet packet = new Packet();

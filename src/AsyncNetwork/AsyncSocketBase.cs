@@ -89,14 +89,18 @@ public class AsyncSocketBase : MonoBehaviour
         Socket kSocket = mSocket;
         mSocket = null;
         mErrorProcess = null;
-        if ((kSocket != null) && kSocket.Connected)
+        if (kSocket != null)
         {
-            kSocket.Shutdown(SocketShutdown.Both);
+            if (kSocket.Connected)
+                kSocket.Shutdown(SocketShutdown.Both);
             kSocket.Close();
             kSocket = null;
         }
 
-        mNetEventList.Clear();
+        lock (mNetEventList)
+        {
+            mNetEventList.Clear();
+        }
         mNetState = AsyncNetState.NetIdle;
         if (disconnected != null && bIntentional)
         {
@@ -125,7 +129,10 @@ public class AsyncSocketBase : MonoBehaviour
                 var netEvent = new NetEventQueue();
                 netEvent.mProtocol = kProtocol;
                 netEvent.mRecvProcess = kRecvProcess;
-                mNetEventList.Add(netEvent);
+                lock (mNetEventList)
+                {
+                    mNetEventList.Add(netEvent);
+                }
                 return 1;
             }
         }
@@ -137,31 +144,35 @@ public class AsyncSocketBase : MonoBehaviour
             var netEvent = new NetEventQueue();
             netEvent.mProtocol = kProtocol;
             netEvent.mRecvProcess = kRecvProcess;
-            mNetEventList.Add(netEvent);
+            lock (mNetEventList)
+            {
+                mNetEventList.Add(netEvent);
+            }
             return 1;
         }
     }
 
     protected void Connect()
     {
-        if (IsConnected())
+        if (IsConnected() || mNetState == AsyncNetState.NetConnecting)
             return;
 
         if (mSocket != null)
         {
             if (mSocket.Connected)
                 mSocket.Disconnect(true);
+            mSocket.Close();
             mSocket = null;
         }
 
         mNetState = AsyncNetState.NetConnecting;
         var kEndPoint = new IPEndPoint(this.mServerIPAddr, Port);
-        mSocket = new Socket(AddressFamily.InterNetwork,
+        mSocket = new Socket(this.mServerIPAddr.AddressFamily,
                              SocketType.Stream,
                              ProtocolType.Tcp);
 
         mSocket.NoDelay = true;
-        mSocket.Blocking = false;
+        mSocket.Blocking = true;
         mSocket.BeginConnect(kEndPoint, new AsyncCallback(ConnectComplete), null);
     }
 
@@ -241,7 +252,13 @@ public class AsyncSocketBase : MonoBehaviour
             int iReceived = mSocket.EndReceive(ar);
             if (iReceived == 0)
             {
+                if (disconnected != null)
+                {
+                    eDisconnectReason = DisconnectReason.Server_Disconnect;
+                    bDisconnectCallback = true;
+                }
                 Shutdown(false);
+                return;
             }
 
             RecvPacket(iReceived);

@@ -238,6 +238,7 @@ namespace ReaL
 		public void copyToBuffer(List <byte> buff)
 		{
 		    receivedSize = buff.Count;
+			buffer.Init();
 			buffer.Relpace(0, buff.ToArray(), buff.Count);
 		}
     

@@ -66,7 +66,15 @@ namespace ReaL
 	        if (buff.Count == 0)
 	            return false;
 
-	        int endPos = readPacket.isValidPacket();
+	        int endPos = 0;
+	        try {
+	            endPos = readPacket.isValidPacket();
+	        }
+	        catch( Exception )
+	        {
+	            _Buffer.RemoveRange(0, removeSize + 1);
+	            throw;
+	        }
 
 	        if ( endPos > 0 ) {                    
 	            _Buffer.RemoveRange(0, endPos + removeSize);
