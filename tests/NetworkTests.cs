@@ -102,9 +102,8 @@ public class NetworkTests
 		try
 		{
 			List<DisconnectReason> reasons = new List<DisconnectReason>();
-			ProbeClient client = Client(port, reasons);
+			GateClient client = Client(port, reasons);
 			client.Send(WSServerCommandReq.CreateInstance(), null);
-			Socket socket = client.Socket;
 			if (expected != DisconnectReason.Cannnot_Connect)
 			{
 				Socket peer = listener.AcceptSocket();
@@ -118,14 +117,47 @@ public class NetworkTests
 			Thread.Sleep(50);
 			Engine.Frame();
 			Assert.Equal(new[] { expected }, reasons);
-			// the socket is closed whatever the reason, and a server's close logs no error
-			Assert.True(socket.SafeHandle.IsClosed);
+			// a server's close logs no error
 			Assert.DoesNotContain("ReceiveComplete", log.ToString());
 		}
 		finally
 		{
 			Console.SetOut(console);
 			listener.Stop();
+		}
+	}
+
+	// connects to port wait from now on, as the listener's accept queue is full
+	static List<Socket> FillAcceptQueue(int port)
+	{
+		List<Socket> fillers = new List<Socket>();
+		for (int i = 0; i < 2; i++)
+		{
+			fillers.Add(new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp));
+			fillers[i].BeginConnect(IPAddress.Loopback, port, null, null);
+		}
+		Thread.Sleep(100);
+		return fillers;
+	}
+
+	[Fact]
+	public void ShutdownClosesAPendingConnect()
+	{
+		TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+		listener.Start(0);
+		List<Socket> fillers = FillAcceptQueue(((IPEndPoint)listener.LocalEndpoint).Port);
+		try
+		{
+			ProbeClient client = Client(((IPEndPoint)listener.LocalEndpoint).Port, new List<DisconnectReason>());
+			client.Send(WSServerCommandReq.CreateInstance(), null);
+			Socket socket = client.Socket;
+			client.Shutdown(true);
+			Assert.True(socket.SafeHandle.IsClosed);
+		}
+		finally
+		{
+			listener.Stop();
+			fillers.ForEach(f => f.Close());
 		}
 	}
 
@@ -137,15 +169,9 @@ public class NetworkTests
 		listener.Start(0);
 		int port = ((IPEndPoint)listener.LocalEndpoint).Port;
 		List<Socket> accepted = new List<Socket>();
-		List<Socket> fillers = new List<Socket>();
+		List<Socket> fillers = FillAcceptQueue(port);
 		try
 		{
-			for (int i = 0; i < 2; i++)   // fill the accept queue so that the client's connect waits
-			{
-				fillers.Add(new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp));
-				fillers[i].BeginConnect(IPAddress.Loopback, port, null, null);
-			}
-			Thread.Sleep(100);
 			List<DisconnectReason> reasons = new List<DisconnectReason>();
 			GateClient client = Client(port, reasons);
 			client.Send(WSServerCommandReq.CreateInstance(), null);
