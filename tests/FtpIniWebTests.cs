@@ -50,11 +50,13 @@ public class LocalServer : IDisposable
 public sealed class FtpServer : LocalServer
 {
     // pyftpdlib as its command line runs it (-u user -P pass -w), without the 3 s pause after a failed login.
-    public FtpServer() : base(21, "-c",
+    public FtpServer() : this(21) { }
+
+    internal FtpServer(int port) : base(port, "-c",
         "from pyftpdlib import authorizers, handlers, servers\n" +
         "a = authorizers.DummyAuthorizer(); a.add_user('user', 'pass', r'{root}', perm='elradfmwMT')\n" +
         "handlers.FTPHandler.authorizer = a; handlers.FTPHandler.auth_failed_timeout = 0\n" +
-        "servers.FTPServer(('127.0.0.1', 21), handlers.FTPHandler).serve_forever()") { }
+        "servers.FTPServer(('127.0.0.1', " + port + "), handlers.FTPHandler).serve_forever()") { }
 }
 
 public class FtpIniWebTests : IClassFixture<FtpServer>, IDisposable
@@ -69,6 +71,12 @@ public class FtpIniWebTests : IClassFixture<FtpServer>, IDisposable
         string path = Path.Combine(m_Local, name);
         File.WriteAllText(path, text);
         return path;
+    }
+
+    // Throws while any stream still holds the file.
+    static void Unlocked(string path)
+    {
+        using (new FileStream(path, FileMode.Open, FileAccess.ReadWrite, FileShare.None)) { }
     }
 
     // D1
@@ -101,9 +109,9 @@ public class FtpIniWebTests : IClassFixture<FtpServer>, IDisposable
         Assert.Equal(5003, received);
         Assert.True(pieces > 1);
 
-        ftp.Rename("d1/a.txt", "c.txt");
+        Assert.True(ftp.Rename("d1/a.txt", "c.txt"));
         Assert.Equal(new[] { "c.txt" }, ftp.GetFileList("d1"));
-        ftp.DeleteFTP("d1/c.txt");
+        Assert.True(ftp.DeleteFTP("d1/c.txt"));
         Assert.Empty(Directory.GetFiles(Path.Combine(m_Root, "d1")));
     }
 
@@ -121,11 +129,11 @@ public class FtpIniWebTests : IClassFixture<FtpServer>, IDisposable
         Assert.False(ftp.Download(Path.Combine(m_Local, "x.txt"), "d2/keep.txt"));
         Assert.False(evt);
         Assert.Null(ftp.GetFileList("d2"));
-        Assert.Empty(ftp.GetFilesDetailList("d2"));
+        Assert.Null(ftp.GetFilesDetailList("d2"));
         Assert.False(ftp.GetFilesInfo("d2/keep.txt", ref dt));
-        ftp.Rename("d2/keep.txt", "moved.txt");
-        ftp.MakeDir("d2/new");
-        ftp.DeleteFTP("d2/keep.txt");
+        Assert.False(ftp.Rename("d2/keep.txt", "moved.txt"));
+        Assert.False(ftp.MakeDir("d2/new"));
+        Assert.False(ftp.DeleteFTP("d2/keep.txt"));
         Assert.Equal(new[] { Path.Combine(m_Root, "d2", "keep.txt") }, Directory.GetFileSystemEntries(Path.Combine(m_Root, "d2")));
     }
 
@@ -134,13 +142,44 @@ public class FtpIniWebTests : IClassFixture<FtpServer>, IDisposable
     {
         var ftp = new FTPUtility("127.0.0.1", "user", "pass", "21");
         var dt = DateTime.MinValue;
-        ftp.MakeDir("d3");
-        // An empty listing has no line to strip, so GetFileList falls into its catch.
-        Assert.Null(ftp.GetFileList("d3"));
+        Assert.True(ftp.MakeDir("d3"));
+        Assert.Empty(ftp.GetFileList("d3"));
         Assert.Empty(ftp.GetFilesDetailList("d3"));
         Assert.False(ftp.GetFilesInfo("d3/none.txt", ref dt));
-        Assert.False(ftp.Download(Path.Combine(m_Local, "x.txt"), "d3/none.txt"));
-        Assert.False(ftp.Upload("nofolder", LocalFile("up.txt", "up")));
+        Assert.False(ftp.Rename("d3/none.txt", "x.txt"));
+        Assert.False(ftp.DeleteFTP("d3/none.txt"));
+        // A failed download or upload keeps the local file and lets it go.
+        string local = LocalFile("x.txt", "keep");
+        Assert.False(ftp.Download(local, "d3/none.txt"));
+        Assert.Equal("keep", File.ReadAllText(local));
+        string up = LocalFile("up.txt", "up");
+        Assert.False(ftp.Upload("nofolder", up));
+        Unlocked(up);
+        File.WriteAllText(Path.Combine(m_Root, "d3", "big.txt"), new string('x', 100000));
+        ftp.ftpDNRcvSizeEvt += size => throw new IOException("stop");
+        Assert.False(ftp.Download(local, "d3/big.txt"));
+        Unlocked(local);
+    }
+
+    [Fact]
+    public void FtpUsesTheGivenPort()
+    {
+        int port = LocalServer.FreePort();
+        using (var other = new FtpServer(port))
+        {
+            var ftp = new FTPUtility("127.0.0.1", "user", "pass", port.ToString());
+            var dt = DateTime.MinValue;
+            Assert.True(ftp.MakeDir("d4"));
+            File.WriteAllText(Path.Combine(other.Root, "d4", "a.txt"), "a");
+            Assert.Equal(new[] { "a.txt" }, ftp.GetFileList("d4"));
+            Assert.Single(ftp.GetFilesDetailList("d4"));
+            Assert.True(ftp.GetFilesInfo("d4/a.txt", ref dt));
+            Assert.True(ftp.Download(Path.Combine(m_Local, "a.txt"), "d4/a.txt"));
+            Assert.Equal("a", File.ReadAllText(Path.Combine(m_Local, "a.txt")));
+            Assert.True(ftp.Rename("d4/a.txt", "b.txt"));
+            Assert.True(ftp.DeleteFTP("d4/b.txt"));
+            Assert.Empty(Directory.GetFileSystemEntries(Path.Combine(other.Root, "d4")));
+        }
     }
 
     // D2

@@ -80,6 +80,12 @@ public class TableTests : IDisposable
 		return new[] { Header1, Header2, Header3 }.Concat(rows).ToArray();
 	}
 
+	// Throws while any stream still holds the file.
+	static void Unlocked(string path)
+	{
+		using (new FileStream(path, FileMode.Open, FileAccess.ReadWrite, FileShare.None)) { }
+	}
+
 	static string Rows()
 	{
 		return string.Join(";", Sheet1.list.Select(v => v.Index + "," + v.Type + "," + v.Goal + "," + v.Prefab_Name + "," + v.Name));
@@ -119,12 +125,15 @@ public class TableTests : IDisposable
 	[Fact]
 	public void ExcelLoad_StopsAtBlankFirstCell()
 	{
+		// Rows held before the load go from the map too.
+		Sheet1.Add(new Sheet1.Values { Index = 9 });
 		Sheet1.ExcelLoad(Workbook(Sheet(
 			new[] { "3", "", "1", "0", "Duck", "Duck" },
 			new[] { "", "note", "1", "0", "Gap", "Gap" },
 			new[] { "4", "", "1", "0", "Horse", "Horse" })), "en");
 
 		Assert.Equal("3,1,0,Duck,Duck", Rows());
+		Assert.Equal(new[] { 3 }, Sheet1.map.Keys);
 	}
 
 	[Theory]
@@ -141,6 +150,7 @@ public class TableTests : IDisposable
 
 		Assert.Contains(cell + "\n", e.Message);
 		Assert.Contains(cause, e.Message);
+		Unlocked(path);
 	}
 
 	[Fact]
@@ -163,6 +173,13 @@ public class TableTests : IDisposable
 		Clear();
 		loader.ReadStream(File.OpenRead(file));
 		Assert.Equal("Cat", Sheet1.list[0].Name);
+
+		// No temp file with the table's bytes is left behind.
+		string[] temps = Directory.GetFiles(Path.GetTempPath(), "tmp*.tmp");
+		Sheet1.list[0].Name = dir;
+		loader.WriteFile(dir);
+		byte[] bytes = File.ReadAllBytes(file);
+		Assert.DoesNotContain(Directory.GetFiles(Path.GetTempPath(), "tmp*.tmp").Except(temps), f => File.Exists(f) && File.ReadAllBytes(f).SequenceEqual(bytes));
 	}
 
 	string Write(string name, string text)
@@ -217,7 +234,17 @@ public class TableTests : IDisposable
 	[Fact]
 	public void Utils_NoLangInTableName_GivesEmptySql()
 	{
-		Assert.Equal(string.Empty, Utils.getSQLFromLangFile(Write("Shop.en", "[Item]\ntitle[0]=\"Sword\"\n")));
+		string path = Write("Shop.en", "[Item]\ntitle[0]=\"Sword\"\n");
+		Assert.Equal(string.Empty, Utils.getSQLFromLangFile(path));
+		Unlocked(path);
+	}
+
+	[Fact]
+	public void Utils_LangLineWithoutBracket_ThrowsAndLetsTheFileGo()
+	{
+		string path = Write("Shop_LANG.en", "[Item]\ntitle=\"Sword\"\n");
+		Assert.Throws<ArgumentOutOfRangeException>(() => Utils.getLangFile(path));
+		Unlocked(path);
 	}
 
 	[Fact]

@@ -55,11 +55,11 @@ namespace CandyLib
             int buffLength = 2048;
             byte[] buff = new byte[buffLength];
             int contentLen;
-            FileStream fs = fileInf.OpenRead();
+            using FileStream fs = fileInf.OpenRead();
 
             try
             {
-                Stream strm = reqFTP.GetRequestStream();
+                using Stream strm = reqFTP.GetRequestStream();
                 contentLen = fs.Read(buff, 0, buffLength);
                 while (contentLen != 0)
                 {
@@ -80,28 +80,30 @@ namespace CandyLib
         /// 删除文件
         /// </summary>
         /// <param name="fileName"></param>
-        public void DeleteFTP( string fileName)
+        public bool DeleteFTP( string fileName)
         {
             try
             {
-                string uri = "ftp://" + ftpServerIP + "/" + fileName;
-                FtpWebRequest reqFTP = (FtpWebRequest)FtpWebRequest.Create(new Uri("ftp://" + ftpServerIP + "/" + fileName));
+                string uri = "ftp://" + ftpServerIP + ":" + ftpPort + "/" + fileName;
+                FtpWebRequest reqFTP = (FtpWebRequest)FtpWebRequest.Create(new Uri(uri));
                 reqFTP.Credentials = new NetworkCredential(ftpUserID, ftpPassword);
                 reqFTP.KeepAlive = false;
                 reqFTP.Method = WebRequestMethods.Ftp.DeleteFile;
 
                 string result = String.Empty;
-                FtpWebResponse response = (FtpWebResponse)reqFTP.GetResponse();
+                using FtpWebResponse response = (FtpWebResponse)reqFTP.GetResponse();
                 long size = response.ContentLength;
                 Stream datastream = response.GetResponseStream();
-                StreamReader sr = new StreamReader(datastream);
+                using StreamReader sr = new StreamReader(datastream);
                 result = sr.ReadToEnd();
                 sr.Close();
                 datastream.Close();
                 response.Close();
+                return true;
             }
             catch
             {
+                return false;
             }
         }
 
@@ -115,7 +117,7 @@ namespace CandyLib
         {
             try
             {
-                FtpWebRequest request = (FtpWebRequest)WebRequest.Create(new Uri("ftp://" + ftpServerIP + "/" + filename));
+                FtpWebRequest request = (FtpWebRequest)WebRequest.Create(new Uri("ftp://" + ftpServerIP + ":" + ftpPort + "/" + filename));
                 request.UseBinary = true;
                 request.UsePassive = usePassive;
                 request.Credentials = new NetworkCredential(ftpUserID, ftpPassword);
@@ -145,13 +147,13 @@ namespace CandyLib
             string s = null;
             try
             {
-                FtpWebRequest request = (FtpWebRequest)WebRequest.Create(new Uri("ftp://" + ftpServerIP + "/" + subFolder));
+                FtpWebRequest request = (FtpWebRequest)WebRequest.Create(new Uri("ftp://" + ftpServerIP + ":" + ftpPort + "/" + subFolder));
                 request.UseBinary = true;
                 request.UsePassive = usePassive;
                 request.Credentials = new NetworkCredential(ftpUserID, ftpPassword);
                 request.Method = WebRequestMethods.Ftp.ListDirectoryDetails;
-                WebResponse response = request.GetResponse();
-                StreamReader streamReader = new StreamReader(response.GetResponseStream(), System.Text.Encoding.Default);
+                using WebResponse response = request.GetResponse();
+                using StreamReader streamReader = new StreamReader(response.GetResponseStream(), System.Text.Encoding.Default);
                       
                 while ((s = streamReader.ReadLine()) != null)
                 {
@@ -164,7 +166,7 @@ namespace CandyLib
             }
             catch 
             {
-                return fileList;
+                return null;
             }
         }
         public string[] GetFileList(string subFolder)
@@ -174,14 +176,14 @@ namespace CandyLib
             try
             {
                 FtpWebRequest reqFTP;
-                reqFTP = (FtpWebRequest)FtpWebRequest.Create(new Uri("ftp://" + ftpServerIP + "/" + subFolder));
+                reqFTP = (FtpWebRequest)FtpWebRequest.Create(new Uri("ftp://" + ftpServerIP + ":" + ftpPort + "/" + subFolder));
                 reqFTP.UseBinary = true;
                 reqFTP.UsePassive = usePassive;
                 reqFTP.Credentials = new NetworkCredential(ftpUserID, ftpPassword);
                 reqFTP.Method = WebRequestMethods.Ftp.ListDirectory;
 
-                WebResponse Resquest = reqFTP.GetResponse();
-                StreamReader ftpFileListReader = new StreamReader(Resquest.GetResponseStream());
+                using WebResponse Resquest = reqFTP.GetResponse();
+                using StreamReader ftpFileListReader = new StreamReader(Resquest.GetResponseStream());
                 string line = ftpFileListReader.ReadLine();
                 while (line != null)
                 {
@@ -189,6 +191,7 @@ namespace CandyLib
                     result.Append("\n");
                     line = ftpFileListReader.ReadLine();
                 }
+                if (result.Length == 0) return new string[0];
                 result.Remove(result.ToString().LastIndexOf('\n'), 1);
                 ftpFileListReader.Close();
                 Resquest.Close();
@@ -226,15 +229,14 @@ namespace CandyLib
 
                 FtpWebRequest reqFTP;
 
-                FileStream outputStream = new FileStream(localFullPathFile, FileMode.Create); 
-
-                reqFTP = (FtpWebRequest)FtpWebRequest.Create(new Uri("ftp://" + ftpServerIP + "/" + serverFullPathFile));
+                reqFTP = (FtpWebRequest)FtpWebRequest.Create(new Uri("ftp://" + ftpServerIP + ":" + ftpPort + "/" + serverFullPathFile));
                 reqFTP.Method = WebRequestMethods.Ftp.DownloadFile;
                 reqFTP.UseBinary = true;
                 reqFTP.UsePassive = usePassive;
                 reqFTP.Credentials = new NetworkCredential(ftpUserID, ftpPassword);
-                FtpWebResponse response = (FtpWebResponse)reqFTP.GetResponse();
-                Stream ftpStream = response.GetResponseStream();
+                using FtpWebResponse response = (FtpWebResponse)reqFTP.GetResponse();
+                using Stream ftpStream = response.GetResponseStream();
+                using FileStream outputStream = new FileStream(localFullPathFile, FileMode.Create); 
 
                 long cl = response.ContentLength;
                 if (ftpDNTotalSizeEvt != null)
@@ -274,7 +276,7 @@ namespace CandyLib
             long fileSize = 0;
             try
             {
-                reqFTP = (FtpWebRequest)FtpWebRequest.Create(new Uri("ftp://" + ftpServerIP + "/" + filename));
+                reqFTP = (FtpWebRequest)FtpWebRequest.Create(new Uri("ftp://" + ftpServerIP + ":" + ftpPort + "/" + filename));
                 reqFTP.Method = WebRequestMethods.Ftp.GetFileSize;
                 reqFTP.UseBinary = true;
                 reqFTP.UsePassive = usePassive;
@@ -293,12 +295,12 @@ namespace CandyLib
                 return fileSize;
             }
         }
-        public void Rename(string currentFilename, string newFilename)
+        public bool Rename(string currentFilename, string newFilename)
         {
             try
             {
                 FtpWebRequest reqFTP;
-                reqFTP = (FtpWebRequest)FtpWebRequest.Create(new Uri("ftp://" + ftpServerIP + "/" + currentFilename));
+                reqFTP = (FtpWebRequest)FtpWebRequest.Create(new Uri("ftp://" + ftpServerIP + ":" + ftpPort + "/" + currentFilename));
                 reqFTP.Method = WebRequestMethods.Ftp.Rename;
                 reqFTP.RenameTo = newFilename;
                 reqFTP.UseBinary = true;
@@ -309,17 +311,19 @@ namespace CandyLib
 
                 ftpStream.Close();
                 response.Close();
+                return true;
             }
             catch 
             {
+                return false;
             }
         }
-        public void MakeDir(string dirName)
+        public bool MakeDir(string dirName)
         {
             try
             {
                 FtpWebRequest reqFTP;
-                reqFTP = (FtpWebRequest)FtpWebRequest.Create(new Uri("ftp://" + ftpServerIP + "/" + dirName));
+                reqFTP = (FtpWebRequest)FtpWebRequest.Create(new Uri("ftp://" + ftpServerIP + ":" + ftpPort + "/" + dirName));
                 reqFTP.Method = WebRequestMethods.Ftp.MakeDirectory;
                 reqFTP.UseBinary = true;
                 reqFTP.UsePassive = usePassive;
@@ -329,9 +333,11 @@ namespace CandyLib
 
                 ftpStream.Close();
                 response.Close();
+                return true;
             }
             catch 
             {
+                return false;
             }
         }
 

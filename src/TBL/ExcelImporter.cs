@@ -61,7 +61,7 @@ public class ExcelImporter
 
 	public void Dispose()
 	{
-		reader.Dispose();
-		stream.Dispose();
+		if (reader != null) reader.Dispose();
+		if (stream != null) stream.Dispose();
 	}
 }

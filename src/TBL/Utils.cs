@@ -162,7 +162,7 @@ namespace TBL
             string tablename = string.Empty;
             string col = string.Empty;
             string ctx = string.Empty;
-            System.IO.StreamReader sr = new System.IO.StreamReader(path);
+            using System.IO.StreamReader sr = new System.IO.StreamReader(path);
             string line = string.Empty;
             LangDataList ctxlist = new LangDataList();
             while ((line = sr.ReadLine()) != null)
@@ -193,11 +193,12 @@ namespace TBL
 
         public static string getSQLFromLangFile( string path )
         {
+            System.IO.StreamReader sr = null;
             try
             {
                 // The language code is the extension without its dot: Shop_LANG.en gives en.
                 string lang = System.IO.Path.GetExtension(path).Substring(1);
-                System.IO.StreamReader sr = new System.IO.StreamReader(path);
+                sr = new System.IO.StreamReader(path);
                 LangDataList ctxlist = getLangFile(path);
                 if (ctxlist == null)
                 {
@@ -255,6 +256,7 @@ namespace TBL
             }
             catch (System.Exception ex)
             {
+                if (sr != null) sr.Close();
                 System.Console.WriteLine(ex.ToString());
                 return string.Empty;
             }

@@ -46,7 +46,7 @@ namespace TBL.Animal
             while ((str = file.ReadLine()) != null)
             {
                 string[] keys = str.Split('=');
-                if (keys.Length >= 2 && !map.ContainsKey(keys[0]))
+                if (keys.Length >= 2 && !map.ContainsKey(keys[0].ToLower()))
                 {
                     map[keys[0].ToLower()] = str.Substring(str.IndexOf('=') + 1);
                     map[keys[0].ToLower()] = map[keys[0].ToLower()].Replace("\\n", "\n");
@@ -106,6 +106,7 @@ namespace TBL.Animal
 			// Appending "/" before GetDirectoryName keeps the whole path as the directory, e.g.
 			// "Assets/Res" becomes "Assets/Res/Animal.bytes".
 			CheckReplaceFile(filename, Path.GetDirectoryName(path + "/") + "/" + "Animal" + ".bytes");
+			File.Delete(filename);
 		}
 
 		public string GetFileName()

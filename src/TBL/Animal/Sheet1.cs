@@ -183,6 +183,7 @@ namespace TBL.Animal
                 string[,] data = reader.GetSheet("Sheet1", language);
 				
 				list.Clear();
+				map.Clear();
 				
                 for (row = 3; row < data.GetLength(0); row++)
 				{
@@ -212,6 +213,7 @@ namespace TBL.Animal
             }
             catch (Exception e)
             {
+                reader.Dispose();
                 // col holds the column of the cell being read, so the message names the failing
                 // cell: a bad Type at row index 4 gives "row:5 col:C".
                 throw new Exception(" convert failure : excel(Animal).sheet(Sheet1) row:" + (row + 1) + " col:" + Convert.ToChar(col + 0x41) + "\n" + e.ToString());
