@@ -109,9 +109,11 @@ public class NetworkTests
 				Socket peer = listener.AcceptSocket();
 				FramesUntil(() => client.IsConnected());
 				if (expected == DisconnectReason.Server_Disconnect)
-					peer.Close();
+					peer.Shutdown(SocketShutdown.Send);   // a close with the request unread would reset the connection
 				else
 					client.Shutdown(true);
+				FramesUntil(() => reasons.Count > 0);
+				peer.Close();
 			}
 			FramesUntil(() => reasons.Count > 0);
 			Thread.Sleep(50);
