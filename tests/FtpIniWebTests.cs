@@ -73,12 +73,6 @@ public class FtpIniWebTests : IClassFixture<FtpServer>, IDisposable
         return path;
     }
 
-    // Throws while any stream still holds the file.
-    static void Unlocked(string path)
-    {
-        using (new FileStream(path, FileMode.Open, FileAccess.ReadWrite, FileShare.None)) { }
-    }
-
     // D1
     [Fact]
     public void FtpUploadsListsDownloadsRenamesAndDeletes()
@@ -154,11 +148,11 @@ public class FtpIniWebTests : IClassFixture<FtpServer>, IDisposable
         Assert.Equal("keep", File.ReadAllText(local));
         string up = LocalFile("up.txt", "up");
         Assert.False(ftp.Upload("nofolder", up));
-        Unlocked(up);
+        TableTests.Unlocked(up);
         File.WriteAllText(Path.Combine(m_Root, "d3", "big.txt"), new string('x', 100000));
         ftp.ftpDNRcvSizeEvt += size => throw new IOException("stop");
         Assert.False(ftp.Download(local, "d3/big.txt"));
-        Unlocked(local);
+        TableTests.Unlocked(local);
     }
 
     [Fact]

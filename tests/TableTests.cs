@@ -81,7 +81,7 @@ public class TableTests : IDisposable
 	}
 
 	// Throws while any stream still holds the file.
-	static void Unlocked(string path)
+	internal static void Unlocked(string path)
 	{
 		using (new FileStream(path, FileMode.Open, FileAccess.ReadWrite, FileShare.None)) { }
 	}
