@@ -242,13 +242,13 @@ public class GameManager : SingletonClassWithoutDontDestroy<GameManager>
     {
         Debug.Log("create  index: " + index);
 
-        var info2 = TableManager.GetAnimalBase(index);
-        if (info2 == null)
+        var animal = TableManager.GetAnimalBase(index);
+        if (animal == null)
             return;
         
 
         Vector3 pos = GetCurrentGrid(x, y).transform.position;
-        GameObject prefab = (Resources.Load("Prefab/Unit/" + info2.Prefab_Name) as GameObject).Spawn(pos);
+        GameObject prefab = (Resources.Load("Prefab/Unit/" + animal.Prefab_Name) as GameObject).Spawn(pos);
 
         if (currentStage <= 27)
         {
@@ -263,7 +263,7 @@ public class GameManager : SingletonClassWithoutDontDestroy<GameManager>
             prefab.transform.localScale = new Vector3(0.7f, 0.7f, 0.7f);
         }
                 
-        Debug.Log("prefab: " + info2.Prefab_Name);
+        Debug.Log("prefab: " + animal.Prefab_Name);
 
         if (prefab == null)
         {
