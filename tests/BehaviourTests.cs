@@ -34,7 +34,7 @@ public class BehaviourTests
 
     static Material Mat() => new Material(Shader.Find("Standard"));
 
-    // E1: fades in (back to the original shader), then out, calling back each time.
+    // Fades in (back to the original shader), then out, calling back each time.
     [Fact]
     public void FaderFadesInAndOut()
     {
@@ -70,7 +70,6 @@ public class BehaviourTests
         Assert.Equal("Standard", r.material.shader.name);
     }
 
-    // E2
     [Fact]
     public void ScreenFaderFadesOutWaitsAndFadesIn()
     {
@@ -107,7 +106,7 @@ public class BehaviourTests
         Assert.Equal((5, 3), (outs, ins));
     }
 
-    // E3: 101 lines along each axis for count 50, step 1.
+    // 101 lines along each axis for count 50, step 1.
     [Fact]
     public void DrawLineRecordsItsGridOnPostRender()
     {
@@ -130,7 +129,7 @@ public class BehaviourTests
         Assert.Equal(new Vector3(50, 0.1f, -50), GL.Vertices[203]);
     }
 
-    // E4: five updates in the window, and the crossing frame adds itself.
+    // Five updates in the window, and the crossing frame adds itself.
     [Fact]
     public void FPSDisplayCountsAWindowAndLabelsIt()
     {
@@ -143,7 +142,6 @@ public class BehaviourTests
         Assert.Equal("FPS : 6", GUI.LastLabel);
     }
 
-    // E5
     [Fact]
     public void TraceModuleMovesAndCompletesOnce()
     {
@@ -172,7 +170,6 @@ public class BehaviourTests
         Assert.True(go.GetComponent<TraceModule>() == null);
     }
 
-    // E6
     [Fact]
     public void DelayedHideDestroyAndParticles()
     {
@@ -228,7 +225,6 @@ public class BehaviourTests
         Assert.True(fx == null);
     }
 
-    // E7
     [Fact]
     public void InvokersCallAfterTheDelay()
     {
@@ -250,7 +246,6 @@ public class BehaviourTests
         Assert.Equal("", ExtensionMethods.GETNAME<string>(null));
     }
 
-    // E8
     [Fact]
     public void ButtonsPushAndPopLayoutElements()
     {
@@ -275,7 +270,7 @@ public class BehaviourTests
         Assert.Equal(1, snap.LayoutElementCount);
     }
 
-    // E9: sprite 7 of a 5x5 sheet is column 2 of row 1 from the top.
+    // Sprite 7 of a 5x5 sheet is column 2 of row 1 from the top.
     [Fact]
     public void UVsAndShadersAreSet()
     {
@@ -321,7 +316,6 @@ public class BehaviourTests
         Assert.Equal("Unlit/Color", child.materials[0].shader.name);
     }
 
-    // E10
     [Fact]
     public void SoundTestPlaysItsBurst()
     {

@@ -73,7 +73,6 @@ public class FtpIniWebTests : IClassFixture<FtpServer>, IDisposable
         return path;
     }
 
-    // D1
     [Fact]
     public void FtpUploadsListsDownloadsRenamesAndDeletes()
     {
@@ -176,7 +175,6 @@ public class FtpIniWebTests : IClassFixture<FtpServer>, IDisposable
         }
     }
 
-    // D2
     [Fact]
     public void IniWritesAndReadsBack()
     {
@@ -200,7 +198,6 @@ public class FtpIniWebTests : IClassFixture<FtpServer>, IDisposable
         Assert.Equal("", new IniFile(ini.path).IniReadValue("Sound", "BGM"));
     }
 
-    // D3
     [Fact]
     public void WebFileExistsAsksTheServer()
     {

@@ -16,7 +16,6 @@ public class GameCoreTests
 
     internal static void Near(Vector3 e, Vector3 a) => Assert.True((e - a).magnitude < 1e-3f, e + " != " + a);
 
-    // E11
     [Fact]
     public void StateMachineRunsDefaultQueuedAndKeptStates()
     {
@@ -43,7 +42,7 @@ public class GameCoreTests
         Assert.Throws<System.ArgumentException>(() => fsm.AddState("A", new IState()));
     }
 
-    // E11: a finished state with nothing to follow is left for good; asking for the current state
+    // A finished state with nothing to follow is left for good; asking for the current state
     // queues nothing, so the default follows it.
     [Fact]
     public void StateMachineLeavesAFinishedStateAndQueuesNotTheCurrentOne()
@@ -70,7 +69,7 @@ public class GameCoreTests
             "exit A", "enter B", "exec B" }, log);
     }
 
-    // E12: once an interval, not on every Update after the first one.
+    // Once an interval, not on every Update after the first one.
     [Fact]
     public void IntervalFiresOnceAnInterval()
     {
@@ -85,7 +84,6 @@ public class GameCoreTests
         Assert.Equal(4, n);
     }
 
-    // E13
     [Fact]
     public void MathAnglesSightDistancesAndPaths()
     {
@@ -118,7 +116,7 @@ public class GameCoreTests
         Assert.Equal(2, d.Count);
     }
 
-    // E14: three decimal places of fixed point.
+    // Three decimal places of fixed point.
     [Fact]
     public void FixedVectorArithmeticAndEquality()
     {
@@ -143,7 +141,7 @@ public class UtilityTests
 {
     static readonly FieldInfo Seeded = typeof(Utility).GetField("randSeed", BindingFlags.NonPublic | BindingFlags.Static);
 
-    // E15: the call that seeds lazily draws too, from seed 1024.
+    // The call that seeds lazily draws too, from seed 1024.
     [Fact]
     public void RandomRangeDrawsFromTheSeed()
     {

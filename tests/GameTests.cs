@@ -97,7 +97,7 @@ public class GameTests : IDisposable
     static FieldInfo AdValue = typeof(GameManager).GetField("adValue", BindingFlags.Instance | BindingFlags.NonPublic);
 
     [Fact]
-    public void A1_FirstRunShowsStageOneInTheLobbyWithTheBoardsBuiltAndTheBanner()
+    public void FirstRunShowsStageOneInTheLobbyWithTheBoardsBuiltAndTheBanner()
     {
         int banners = BannerView.ShowCount;
         GameScene s = Start();
@@ -119,7 +119,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void A1_StartComesBackOnTheHighestSavedStageWithTheSavedSound()
+    public void StartComesBackOnTheHighestSavedStageWithTheSavedSound()
     {
         GameScene s = Start("1", "Clear", "2", "Clear", "BGM", "Off", "SFX", "Off");
 
@@ -130,7 +130,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void A2_StageListShowsClearedOpenLockedAndOnlyOpenOnesPress()
+    public void StageListShowsClearedOpenLockedAndOnlyOpenOnesPress()
     {
         GameScene s = Start("1", "Clear", "2", "Open");
         Press(s, "Stages");
@@ -149,7 +149,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void A2_LobbysHideStageListHidesTheListInsteadOfOpeningTheOptions()
+    public void LobbysHideStageListHidesTheListInsteadOfOpeningTheOptions()
     {
         GameScene s = Start();
         Press(s, "Stages");
@@ -160,7 +160,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void A3_PlayShowsTheBoardAndHintAndATapMovesTheDogRoundTheObstacle()
+    public void PlayShowsTheBoardAndHintAndATapMovesTheDogRoundTheObstacle()
     {
         GameScene s = Play(2);
         Assert.True(s.OnGamePage);
@@ -182,7 +182,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void A3_UnitsAreScaledByBoardSize()
+    public void UnitsAreScaledByBoardSize()
     {
         GameScene s = Play(30);
         Assert.True(s.Game.Grid7x7Root.activeSelf && !s.Game.GridRoot.activeSelf);
@@ -196,7 +196,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void A4_ClearShowsThePanelSavesAndNextGoesToTheLobbyOnTheNextStage()
+    public void ClearShowsThePanelSavesAndNextGoesToTheLobbyOnTheNextStage()
     {
         GameScene s = Start();
         Press(s, "Play");
@@ -219,7 +219,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void A4_NextKeepsAClearedStageClearAndWrapsAfterTheLast()
+    public void NextKeepsAClearedStageClearAndWrapsAfterTheLast()
     {
         GameScene s = Start("1", "Clear", "2", "Clear");
         s.Game.currentStage = 1;
@@ -233,7 +233,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void A5_RetryLaysTheStageOutAfreshAndTheMovedAnimalsMoveAgain()
+    public void RetryLaysTheStageOutAfreshAndTheMovedAnimalsMoveAgain()
     {
         GameScene s = Play(3);
         Tap(s, 5, 3);
@@ -249,7 +249,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void A5_TheAdCounterShowsTheInterstitialAtEveryFifthCount()
+    public void TheAdCounterShowsTheInterstitialAtEveryFifthCount()
     {
         GameScene s = Play(1);
         int start = (int)AdValue.GetValue(s.Game);
@@ -266,7 +266,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void A6_TheRewardedAdShowsThroughTheStandIn()
+    public void TheRewardedAdShowsThroughTheStandIn()
     {
         GameScene s = Play(1);
         int shown = Advertisement.ShowCount;
@@ -276,7 +276,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void A7_OptionTogglesMuteAreSavedAndComeBackAfterARestart()
+    public void OptionTogglesMuteAreSavedAndComeBackAfterARestart()
     {
         GameScene s = Start();
         Press(s, "Options");
@@ -309,7 +309,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void A8_EscapeTogglesTheExitPopupNoClosesItAndYesQuits()
+    public void EscapeTogglesTheExitPopupNoClosesItAndYesQuits()
     {
         GameScene s = Start();
         Escape(s);
@@ -334,7 +334,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void A9_TutorialCaptionsAreKoreanWithTheKoreanSetting()
+    public void TutorialCaptionsAreKoreanWithTheKoreanSetting()
     {
         Environment.SetEnvironmentVariable("UNITY_SYSTEM_LANGUAGE", "Korean");
         GameScene s = Play(1);
@@ -344,7 +344,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void A10_UnlockOpensEveryStage()
+    public void UnlockOpensEveryStage()
     {
         GameScene s = Start();
         Press(s, "Unlock");
@@ -355,7 +355,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void A11_GotoLobbyAndFirstBookFlipTheBooksPages()
+    public void GotoLobbyAndFirstBookFlipTheBooksPages()
     {
         GameScene s = Play(1);
         Assert.Equal(1, s.Book.CurrentPage);
@@ -369,7 +369,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void A12_PreviewLaysAStageOutInItsImageGrid()
+    public void PreviewLaysAStageOutInItsImageGrid()
     {
         GameObject go = new GameObject("Preview");
         Preview preview = go.AddComponent<Preview>();

@@ -42,7 +42,7 @@ public class NetworkTests
 		}
 	}
 
-	// B6: sent while connecting, each reply carries its request's tag to that request's callback
+	// Sent while connecting, each reply carries its request's tag to that request's callback
 	[Fact]
 	public void GateServerRepliesReachEachRequestsCallback()
 	{

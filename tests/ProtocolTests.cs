@@ -55,7 +55,6 @@ public class ProtocolTests
 		return property;
 	}
 
-	// B1
 	[Fact]
 	public void EveryMessageIsReadBackEqualWithItsTag()
 	{
@@ -99,7 +98,7 @@ public class ProtocolTests
 		}
 	}
 
-	// B1: the list types
+	// The list types
 	[Fact]
 	public void ListTypesWriteReadCopyAndCompare()
 	{
@@ -193,7 +192,6 @@ public class ProtocolTests
 		Assert.False(binaryCopy.Compare(binary));
 	}
 
-	// B2
 	[Theory]
 	[InlineData(1)]
 	[InlineData(5)]
@@ -263,7 +261,6 @@ public class ProtocolTests
 		return Wire(packet);
 	}
 
-	// B2
 	[Fact]
 	public void LeftoverBytesOrUnknownGroupGiveNull()
 	{
@@ -291,7 +288,6 @@ public class ProtocolTests
 		}
 	}
 
-	// B3
 	[Fact]
 	public void XorEncryptedPacketIsReadBack()
 	{
@@ -315,7 +311,7 @@ public class ProtocolTests
 		}
 	}
 
-	// B4: a peer compresses the data part and puts its size in the header
+	// A peer compresses the data part and puts its size in the header
 	[Fact]
 	public void CompressedPacketFromPeerIsDecompressed()
 	{
@@ -344,7 +340,6 @@ public class ProtocolTests
 		public override void ParseDirtyFlag(IDL.DirtyFlag protocol, List<string> arg) { arg.Add("flag " + protocol.m_Flag); }
 	}
 
-	// B5
 	[Fact]
 	public void ParsersRouteByRepositoryId()
 	{
@@ -358,7 +353,6 @@ public class ProtocolTests
 		Assert.Equal(new[] { "lobby", "flag eDIRTY_NONE" }, seen);
 	}
 
-	// B7
 	[Fact]
 	public void LoggerSendsConsoleOutputToADatedFile()
 	{
