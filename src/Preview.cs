@@ -63,19 +63,19 @@ public class Preview : MonoBehaviour {
 
         Vector3 pos = ImageList[idx].transform.position;
 
-        GameObject obj = Resources.Load( "Prefab/Unit/PreviewUnit" ) as GameObject;
-        GameObject obj2 = obj.Spawn (pos );
+        GameObject prefab = Resources.Load( "Prefab/Unit/PreviewUnit" ) as GameObject;
+        GameObject unit = prefab.Spawn (pos );
 
-		obj2.transform.localScale = ImageList[idx].transform.localScale;
+		unit.transform.localScale = ImageList[idx].transform.localScale;
 
         if (dir == Dir.top)
-            obj2.transform.rotation = Quaternion.Euler(0, 0, 0);
+            unit.transform.rotation = Quaternion.Euler(0, 0, 0);
         else if (dir == Dir.bottom)
-            obj2.transform.rotation = Quaternion.Euler(0, 0, 180);
+            unit.transform.rotation = Quaternion.Euler(0, 0, 180);
         else if (dir == Dir.left)
-            obj2.transform.rotation = Quaternion.Euler(0, 0, 90);
+            unit.transform.rotation = Quaternion.Euler(0, 0, 90);
         else if (dir == Dir.right)
-            obj2.transform.rotation = Quaternion.Euler(0, 0, -90);
+            unit.transform.rotation = Quaternion.Euler(0, 0, -90);
     }
     
     void SettingPreview()
