@@ -38,8 +38,7 @@ public class GamePanel :MenuPanel                  // extends MenuPanel
 
     public void ShowClearObject()
     {
-        int currntStage = GameManager.s_Instance.currentStage;
-        _clearStage.text = currntStage.ToString();
+        _clearStage.text = GameManager.s_Instance.currentStage.ToString();
         _clearObject.SetActive(true);
 
         _tweenScale.enabled = true;
