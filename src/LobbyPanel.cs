@@ -25,7 +25,7 @@ public class LobbyPanel : MenuPanel                  // extends MenuPanel
         string currnetStage = GameManager.s_Instance.currentStage.ToString();
         _stageText.text = currnetStage;
 
-        if (PlayerPrefs.GetString(currnetStage).ToString()== "Clear")
+        if (PlayerPrefs.GetString(currnetStage)== "Clear")
         {
             _clearImage.enabled = true;
         }
