@@ -37,9 +37,9 @@ public class StageObject : MonoBehaviour
         }
     }
 
-    public void SetClear(bool block)
+    public void SetClear(bool clear)
     {
-        stageClear.enabled = block;
+        stageClear.enabled = clear;
     }
 
     public void ClickStage()
