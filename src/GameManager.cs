@@ -248,30 +248,30 @@ public class GameManager : SingletonClassWithoutDontDestroy<GameManager>
         
 
         Vector3 pos = GetCurrentGrid(x, y).transform.position;
-        GameObject prefab = (Resources.Load("Prefab/Unit/" + animal.Prefab_Name) as GameObject).Spawn(pos);
+        GameObject unit = (Resources.Load("Prefab/Unit/" + animal.Prefab_Name) as GameObject).Spawn(pos);
 
         if (currentStage <= 27)
         {
-            prefab.transform.localScale = new Vector3(1, 1, 1);
+            unit.transform.localScale = new Vector3(1, 1, 1);
         }
         else if (currentStage <= 45)
         {
-            prefab.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
+            unit.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
         }
         else
         {
-            prefab.transform.localScale = new Vector3(0.7f, 0.7f, 0.7f);
+            unit.transform.localScale = new Vector3(0.7f, 0.7f, 0.7f);
         }
                 
         Debug.Log("prefab: " + animal.Prefab_Name);
 
-        if (prefab == null)
+        if (unit == null)
         {
             Debug.Log("create  index: " + index);
             return;
         }
 
-        Entity entity = prefab.GetComponent<Entity>();
+        Entity entity = unit.GetComponent<Entity>();
         entity.SetDir(dir);
         BattleLib.Instance.AddEntity(entity);
 
