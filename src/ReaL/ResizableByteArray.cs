@@ -30,7 +30,7 @@ namespace ReaL
             {
                 if (_ByteList.GetLength(0) <= index)
                 {
-                    System.Array.Resize(ref _ByteList, (int)index + 1);
+                    System.Array.Resize(ref _ByteList, index + 1);
                 }
 
                 _ByteList[index] = value;
@@ -61,7 +61,7 @@ namespace ReaL
         {
             if (_ByteList.GetLength(0) <= (index + size))
             {
-                System.Array.Resize(ref _ByteList, (int)(index + size));
+                System.Array.Resize(ref _ByteList, index + size);
             }
 
             for (int i = 0; i < size; i++)
@@ -77,7 +77,7 @@ namespace ReaL
         /// </summary>
         public void Init()
         {
-            System.Array.Clear(_ByteList, 0, (int)_ByteList.Length);
+            System.Array.Clear(_ByteList, 0, _ByteList.Length);
         }
     };
 };
