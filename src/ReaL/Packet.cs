@@ -189,8 +189,8 @@ namespace ReaL
 			buffer[packetStartPosition + 1] = JS_PACKET_START2;
 			buffer[packetStartPosition + 2] = JS_PROTOCOL_VER;
 
-			buffer.Relpace(this.compressSize, BitConverter.GetBytes((Int32)0) , 4);
-			buffer.Relpace(this.dataSize, BitConverter.GetBytes((Int32)0), 4);
+			buffer.Relpace(this.compressSize, BitConverter.GetBytes(0) , 4);
+			buffer.Relpace(this.dataSize, BitConverter.GetBytes(0), 4);
 
 		}
 
@@ -316,7 +316,7 @@ namespace ReaL
 			{
 				for(int i=0; i<iLength; ++i)
 				{
-					kData[i] = (byte)((int)kData[i] ^ XORKeys[i % mEncryptKey.Length]);
+					kData[i] = (byte)(kData[i] ^ XORKeys[i % mEncryptKey.Length]);
 				}
 			}
 			else if(mEncryptType == EncryptType.Encrypt_AES128)
@@ -334,7 +334,7 @@ namespace ReaL
 			{
 				for(int i=0; i<iLength; ++i)
 				{
-					kData[i] = (byte)((int)kData[i] ^ XORKeys[i % mEncryptKey.Length]);
+					kData[i] = (byte)(kData[i] ^ XORKeys[i % mEncryptKey.Length]);
 				}
 			}
 			else if(mEncryptType == EncryptType.Encrypt_AES128)
