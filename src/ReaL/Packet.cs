@@ -146,8 +146,7 @@ namespace ReaL
 		}
 
 		public int getDataSize() {
-			int size = dataSize;
-			return BitConverter.ToInt32(buffer.ToArray(), size);
+			return BitConverter.ToInt32(buffer.ToArray(), dataSize);
 		}
 
 		public int getPacketSize() { 
@@ -270,27 +269,23 @@ namespace ReaL
 
 		public int GetCompressSize()
 		{
-			int size = compressSize;
-			return BitConverter.ToInt32( buffer.ToArray(), size);
+			return BitConverter.ToInt32( buffer.ToArray(), compressSize);
 		}
 
 		public void SetCompressSize(int size)
 		{
-			int offset = compressSize;
-			buffer.Relpace(offset , BitConverter.GetBytes(size),4);
+			buffer.Relpace(compressSize , BitConverter.GetBytes(size),4);
 		}
 
 
 		public int GetDataSize()
 		{
-			int size = dataSize;
-			return BitConverter.ToInt32( buffer.ToArray(), size);
+			return BitConverter.ToInt32( buffer.ToArray(), dataSize);
 		}
 
 		public void SetDataSize(int size)
 		{
-			int offset = dataSize;
-			buffer.Relpace(offset , BitConverter.GetBytes(size),4);
+			buffer.Relpace(dataSize , BitConverter.GetBytes(size),4);
 		}
 
 		
