@@ -23,7 +23,6 @@ namespace ReaL
 			lock(this) 
 			{ 
 				System.Array.Resize<byte> (ref pBuff, size);
-				int buffLen = pBuff.Length;
 
 				_Buffer.AddRange(pBuff);
             }
