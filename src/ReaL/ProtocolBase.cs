@@ -207,7 +207,7 @@ namespace ReaL
             byte[] data;
             int size = 1;
             packet.readData(out data, size);
-            arg = (byte)data[0];
+            arg = data[0];
         }
 
         public static void Read(Packet packet, ref int arg)
@@ -419,10 +419,10 @@ namespace ReaL
         /// </summary>
         public static UInt32 PJWHash(String str)
         {
-            UInt32 BitsInUnignedInt = (UInt32)(4 * 8);
-            UInt32 ThreeQuarters = (UInt32)((BitsInUnignedInt * 3) / 4);
-            UInt32 OneEighth = (UInt32)(BitsInUnignedInt / 8);
-            UInt32 HighBits = (UInt32)(0xFFFFFFFF) << (int)(BitsInUnignedInt - OneEighth);
+            UInt32 BitsInUnignedInt = 4 * 8;
+            UInt32 ThreeQuarters = (BitsInUnignedInt * 3) / 4;
+            UInt32 OneEighth = BitsInUnignedInt / 8;
+            UInt32 HighBits = 0xFFFFFFFF << (int)(BitsInUnignedInt - OneEighth);
             UInt32 hash = 0;
             UInt32 test = 0;
 
