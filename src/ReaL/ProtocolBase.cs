@@ -446,23 +446,23 @@ namespace ReaL
         public static Protocol createProtocol( Packet packet )
         {
             // find protocol inheritance class for subgroup
-            short groupID = 0;
+            short objectIndex = 0;
             UInt64 hashValue = 0;
-            Int64 hashTag = 0;
+            Int64 tag = 0;
             // Reads the 18-byte header in the order that Protocol.Write(packet, Protocol) wrote
             // it; the body starts right after.
-            Protocol.Read(packet, ref groupID);
-            Protocol.Read(packet, ref hashTag);
+            Protocol.Read(packet, ref objectIndex);
+            Protocol.Read(packet, ref tag);
             Protocol.Read(packet, ref hashValue);
 
             // An unknown hash, or an index past the end of its list, yields null here, and the
             // packet is abandoned with no Unity log.
-            ProtocolFactory factory = ProtocolBroker.getProtocolFactory(groupID, hashValue);
+            ProtocolFactory factory = ProtocolBroker.getProtocolFactory(objectIndex, hashValue);
             if( factory == null ) return null;
             Protocol protocol = factory.ReadPacket(packet);
             if (protocol == null)
             {
-                UnityEngine.Debug.LogError("Packet Error => ObjIndex[" + groupID + "] nTag[" + hashTag + "] Hash[" + hashValue + "]");
+                UnityEngine.Debug.LogError("Packet Error => ObjIndex[" + objectIndex + "] nTag[" + tag + "] Hash[" + hashValue + "]");
                 string strPacket = System.String.Empty;
                 // Dumps every byte of packet.buffer as comma-separated decimal values.
                 for (int i = 0; i < packet.buffer.Count; ++i)
@@ -474,7 +474,7 @@ namespace ReaL
             }
             // The tag is set only after a successful body read, because Init does not set it and
             // ReadPacket does not read it.
-            protocol.m_nTag = hashTag;
+            protocol.m_nTag = tag;
             return protocol;
         }
 
