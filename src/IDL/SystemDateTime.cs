@@ -124,7 +124,7 @@ public class SystemDateTime : ReaL.Protocol {
 	public class Factory : ReaL.ProtocolFactory
 	{
 
-		public static long count = (long)0;
+		public static long count = 0;
 
 		public static IDL.SystemDateTime.Factory selfInstance = null;
 
@@ -134,7 +134,7 @@ public class SystemDateTime : ReaL.Protocol {
 
 		public static void Init() {
 			
-			IDL.SystemDateTime.Factory.selfInstance = (IDL.SystemDateTime.Factory) ReaL.ProtocolBroker.registProtocolFactory("idlbase",(int)1, new IDL.SystemDateTime.Factory());
+			IDL.SystemDateTime.Factory.selfInstance = (IDL.SystemDateTime.Factory) ReaL.ProtocolBroker.registProtocolFactory("idlbase",1, new IDL.SystemDateTime.Factory());
 		}
 		
 		public static IDL.SystemDateTime.Factory Instance() {
