@@ -10,8 +10,7 @@ public class VarBinary
 		int i = 0;
 		for(i=0;i<65536;i++)
 		{
-			byte point = (byte)0;
-			elementVector[i] = point;
+			elementVector[i] = 0;
 		}
 		Init();
 	}
@@ -19,7 +18,7 @@ public class VarBinary
 		int i = 0;
 		for(i=0;i<65536;i++)
 		{
-			elementVector[i] = (byte)0;
+			elementVector[i] = 0;
 		}
 	}
 	public void CopyFrom(IDL.VarBinary arg) {
@@ -54,7 +53,7 @@ public class VarBinary
 		int i = 0;
 		for(i=0;i<65536;i++) { 
 
-			byte element = (byte)0;
+			byte element = 0;
 			ReaL.Protocol.Read(packet, ref element);
 			arg.elementVector[i] = element; 
 		}
