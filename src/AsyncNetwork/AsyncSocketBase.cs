@@ -419,7 +419,7 @@ namespace IDL
 		// 자동 생성된 함수
 		public static void Write(ReaL.Packet packet, DirtyFlag arg)
 		{
-			ReaL.Protocol.Write(packet, (char)(int)arg.m_Flag);
+			ReaL.Protocol.Write(packet, (char)arg.m_Flag);
 		}
 
 		public static void Read(ReaL.Packet packet, ref DirtyFlag arg)
@@ -478,7 +478,7 @@ namespace IDL
 			this.Init();
 			foreach (var element in arg.elementVector)
 			{
-				byte obj = (byte)0;
+				byte obj = 0;
 				obj = element;
 				elementVector.Add(obj);
 			}
