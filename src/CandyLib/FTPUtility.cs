@@ -182,8 +182,8 @@ namespace CandyLib
                 reqFTP.Credentials = new NetworkCredential(ftpUserID, ftpPassword);
                 reqFTP.Method = WebRequestMethods.Ftp.ListDirectory;
 
-                using WebResponse Resquest = reqFTP.GetResponse();
-                using StreamReader ftpFileListReader = new StreamReader(Resquest.GetResponseStream());
+                using WebResponse response = reqFTP.GetResponse();
+                using StreamReader ftpFileListReader = new StreamReader(response.GetResponseStream());
                 string line = ftpFileListReader.ReadLine();
                 while (line != null)
                 {
@@ -194,7 +194,7 @@ namespace CandyLib
                 if (result.Length == 0) return new string[0];
                 result.Remove(result.ToString().LastIndexOf('\n'), 1);
                 ftpFileListReader.Close();
-                Resquest.Close();
+                response.Close();
 
 
 
