@@ -171,7 +171,6 @@ namespace CandyLib
         }
         public string[] GetFileList(string subFolder)
         {
-            string[] downloadFiles;
             StringBuilder result = new StringBuilder();
             try
             {
@@ -202,8 +201,7 @@ namespace CandyLib
             }
             catch 
             {
-                downloadFiles = null;
-                return downloadFiles;
+                return null;
             }
         }
 
