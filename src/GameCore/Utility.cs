@@ -418,7 +418,7 @@ namespace GameCore
         public static T FindInParents<T>(GameObject go) where T : Component
         {
             // A null object yields null instead of throwing.
-            if (go == null) return (T)((object)null);
+            if (go == null) return null;
 
             T comp = go.GetComponent<T>();
 
@@ -430,7 +430,7 @@ namespace GameCore
                     comp = t.gameObject.GetComponent<T>();
             }
 
-            return (T)comp;
+            return comp;
         }
     }
 }
