@@ -76,8 +76,8 @@ namespace GameCore
 
         public static FixedFloat Distance(Vector3 kLValue, FixedVector3 kRValue)
         {
-            FixedVector3 kLValue2 = FixedVector3.Create(kLValue);
-            return FixedVector3.Distance(kLValue2, kRValue);
+            FixedVector3 left = FixedVector3.Create(kLValue);
+            return FixedVector3.Distance(left, kRValue);
         }
 
         public static FixedFloat Distance(Vector3 kLValue, Vector3 kRValue)
@@ -101,8 +101,8 @@ namespace GameCore
 
         public static FixedFloat SqrDistance(Vector3 kLValue, FixedVector3 kRValue)
         {
-            FixedVector3 kLValue2 = FixedVector3.Create(kLValue);
-            return FixedVector3.SqrDistance(kLValue2, kRValue);
+            FixedVector3 left = FixedVector3.Create(kLValue);
+            return FixedVector3.SqrDistance(left, kRValue);
         }
 
         public static FixedFloat SqrDistance(Vector3 kLValue, Vector3 kRValue)
@@ -122,9 +122,9 @@ namespace GameCore
             return FixedVector3.Create(kValue.normalized);
         }
 
-        public static FixedVector3 Lerp(FixedVector3 kFrom, FixedVector3 fTo, FixedFloat t)
+        public static FixedVector3 Lerp(FixedVector3 kFrom, FixedVector3 kTo, FixedFloat t)
         {
-            FixedVector3 rtn = FixedVector3.Create(Vector3.Lerp(kFrom.ToVector3(), fTo.ToVector3(), t.ToFloat()));
+            FixedVector3 rtn = FixedVector3.Create(Vector3.Lerp(kFrom.ToVector3(), kTo.ToVector3(), t.ToFloat()));
             return rtn;
         }
 
@@ -155,9 +155,9 @@ namespace GameCore
             return hashCode;
         }
 
-        public static FixedVector3 operator +(FixedVector3 kLValue, Vector3 fValue)
+        public static FixedVector3 operator +(FixedVector3 kLValue, Vector3 kRValue)
         {
-            FixedVector3 right = FixedVector3.Create(fValue);
+            FixedVector3 right = FixedVector3.Create(kRValue);
             right += kLValue;
             return right;
         }
@@ -179,9 +179,9 @@ namespace GameCore
         }
 
 
-        public static FixedVector3 operator -(FixedVector3 kLValue, Vector3 fValue)
+        public static FixedVector3 operator -(FixedVector3 kLValue, Vector3 kRValue)
         {
-            FixedVector3 right = FixedVector3.Create(fValue);
+            FixedVector3 right = FixedVector3.Create(kRValue);
             kLValue -= right;
             return kLValue;
         }
@@ -202,9 +202,9 @@ namespace GameCore
             return rtn;
         }
 
-        public static FixedVector3 operator *(FixedVector3 kLValue, Vector3 fValue)
+        public static FixedVector3 operator *(FixedVector3 kLValue, Vector3 kRValue)
         {
-            FixedVector3 right = FixedVector3.Create(fValue);
+            FixedVector3 right = FixedVector3.Create(kRValue);
             kLValue *= right;
             return kLValue;
         }
@@ -236,17 +236,17 @@ namespace GameCore
 
         public static FixedVector3 operator *(FixedVector3 one, float other)
         {
-            FixedFloat other2 = FixedFloat.Create(other);
+            FixedFloat fixedOther = FixedFloat.Create(other);
             FixedVector3 rtn;
-            rtn.x = one.x * other2;
-            rtn.y = one.y * other2;
-            rtn.z = one.z * other2;
+            rtn.x = one.x * fixedOther;
+            rtn.y = one.y * fixedOther;
+            rtn.z = one.z * fixedOther;
             return rtn;
         }
 
-        public static FixedVector3 operator /(FixedVector3 kLValue, Vector3 fValue)
+        public static FixedVector3 operator /(FixedVector3 kLValue, Vector3 kRValue)
         {
-            FixedVector3 right = FixedVector3.Create(fValue);
+            FixedVector3 right = FixedVector3.Create(kRValue);
             kLValue /= right;
             return kLValue;
         }
@@ -278,11 +278,11 @@ namespace GameCore
 
         public static FixedVector3 operator /(FixedVector3 one, float other)
         {
-            FixedFloat other2 = FixedFloat.Create(other);
+            FixedFloat fixedOther = FixedFloat.Create(other);
             FixedVector3 rtn;
-            rtn.x = one.x / other2;
-            rtn.y = one.y / other2;
-            rtn.z = one.z / other2;
+            rtn.x = one.x / fixedOther;
+            rtn.y = one.y / fixedOther;
+            rtn.z = one.z / fixedOther;
             return rtn;
         }
 
