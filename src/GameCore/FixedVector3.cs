@@ -64,8 +64,7 @@ namespace GameCore
 
         public static FixedFloat Distance(FixedVector3 kLValue, FixedVector3 kRValue)
         {
-            float rtn = Vector3.Magnitude(kLValue.ToVector3() - kRValue.ToVector3());
-            return FixedFloat.Create(rtn);
+            return FixedFloat.Create(Vector3.Magnitude(kLValue.ToVector3() - kRValue.ToVector3()));
         }
 
         public static FixedFloat Distance(FixedVector3 kLValue, Vector3 kRValue)
@@ -89,8 +88,7 @@ namespace GameCore
 
         public static FixedFloat SqrDistance(FixedVector3 kLValue, FixedVector3 kRValue)
         {
-            float rtn = Vector3.SqrMagnitude(kLValue.ToVector3() - kRValue.ToVector3());
-            return FixedFloat.Create(rtn);
+            return FixedFloat.Create(Vector3.SqrMagnitude(kLValue.ToVector3() - kRValue.ToVector3()));
         }
 
         public static FixedFloat SqrDistance(FixedVector3 kLValue, Vector3 kRValue)
@@ -124,8 +122,7 @@ namespace GameCore
 
         public static FixedVector3 Lerp(FixedVector3 kFrom, FixedVector3 kTo, FixedFloat t)
         {
-            FixedVector3 rtn = FixedVector3.Create(Vector3.Lerp(kFrom.ToVector3(), kTo.ToVector3(), t.ToFloat()));
-            return rtn;
+            return FixedVector3.Create(Vector3.Lerp(kFrom.ToVector3(), kTo.ToVector3(), t.ToFloat()));
         }
 
         public static FixedFloat Angle(FixedVector3 kFrom, FixedVector3 kTo)
@@ -151,8 +148,7 @@ namespace GameCore
 
         public override int GetHashCode()
         {
-            var hashCode = x.Value.GetHashCode() ^ y.Value.GetHashCode() ^ z.Value.GetHashCode();
-            return hashCode;
+            return x.Value.GetHashCode() ^ y.Value.GetHashCode() ^ z.Value.GetHashCode();
         }
 
         public static FixedVector3 operator +(FixedVector3 kLValue, Vector3 kRValue)

@@ -400,8 +400,7 @@ namespace GameCore
             // The viewport z is the distance from fromCamera; ViewportToWorldPoint reuses it as
             // distance in front of toCamera, so depth carries over with the screen position.
             Vector3 viewportPoint = fromCamera.WorldToViewportPoint(pos);
-            Vector3 target = toCamera.ViewportToWorldPoint(viewportPoint);
-            return target;
+            return toCamera.ViewportToWorldPoint(viewportPoint);
         }
 
         private static int iCallCount = 0;
