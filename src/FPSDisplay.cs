@@ -10,7 +10,7 @@ using UnityEngine;
 /// </summary>
 public class FPSDisplay : MonoBehaviour 
 {
-    private float timeA;
+    private float windowStartTime;
     public int fps;
     public int lastFPS;
 
@@ -18,7 +18,7 @@ public class FPSDisplay : MonoBehaviour
 
     void Start()
     {
-        timeA = Time.timeSinceLevelLoad;
+        windowStartTime = Time.timeSinceLevelLoad;
     }
 
 
@@ -26,14 +26,14 @@ public class FPSDisplay : MonoBehaviour
     {
         // For example, if 59 updates were counted before the frame that crosses the one-second
         // mark, that frame adds itself and lastFPS becomes 60.
-        if(Time.timeSinceLevelLoad - timeA <= 1)
+        if(Time.timeSinceLevelLoad - windowStartTime <= 1)
         {
             fps++;
         }
         else
         {
             lastFPS = fps + 1;
-            timeA = Time.timeSinceLevelLoad;
+            windowStartTime = Time.timeSinceLevelLoad;
             fps = 0;
         }
     }

@@ -100,14 +100,14 @@ public class Fader : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        float getCurPercentage = Time.time - fadeStartTime;
+        float elapsedTime = Time.time - fadeStartTime;
         if (fadeType == FadeType.FADE_NONE)
             return;
 
         // 페이드 연산
         if (fadeType == FadeType.FADE_IN)
         {
-            alphaValue = Mathf.Lerp(0f, 1f, getCurPercentage / fadeTime);
+            alphaValue = Mathf.Lerp(0f, 1f, elapsedTime / fadeTime);
             if (alphaValue >= 1f)
             {
                 fadeType = FadeType.FADE_NONE;
@@ -120,7 +120,7 @@ public class Fader : MonoBehaviour
         }
         else
         {
-            alphaValue = Mathf.Lerp(1f, 0f, getCurPercentage / fadeTime);
+            alphaValue = Mathf.Lerp(1f, 0f, elapsedTime / fadeTime);
             if (alphaValue <= 0f)
             {
                 fadeType = FadeType.FADE_NONE;

@@ -34,10 +34,10 @@ public class MaterialUVSetter : MonoBehaviour
     private void SetUV()
     {
         // 원본 메쉬의 UV 감소 연산.
-        int SpriteIndex2 = SpriteIndex + TileCountX;
+        int indexOneRowDown = SpriteIndex + TileCountX;
 
-        float x = (SpriteIndex2 % TileCountX) * OffsetOfTile.x;
-        float y = 1 - ((SpriteIndex2 / TileCountX) * OffsetOfTile.y);
+        float x = (indexOneRowDown % TileCountX) * OffsetOfTile.x;
+        float y = 1 - ((indexOneRowDown / TileCountX) * OffsetOfTile.y);
 
         for (int i = 0; i < mMeshOfFilter.uv.Length; i++)
         {
